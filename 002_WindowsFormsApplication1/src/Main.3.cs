@@ -432,7 +432,7 @@ namespace WindowsFormsApplication1
                     // already open.
                     if (NSCOMport_ReadExisting() == ("NovaBTPok360"))
                     {
-                        Set_button_RF_Tune_Visible("false");
+                        Set_button_RF_Tune_Visible("true");
                         if (Communication_State != USB_COMMUNICATION_STATE_MACHINE.CONNECTED)
                         {
                             Communication_State = USB_COMMUNICATION_STATE_MACHINE.CONNECTED;
@@ -449,6 +449,7 @@ namespace WindowsFormsApplication1
                             timer250ms_active = false;
                             pictureBoxdeviceID.Image = Resources.NS360_Pro;
                             Set_Picture_Box("true");
+                            Get_Dongle_Firmware_version();
                         }
                     }
                     else

@@ -193,8 +193,8 @@ namespace WindowsFormsApplication1
                         // Replay header: a fixed signature line, then four "-key=value" fields.
                         // The boat type and antenna position fields are always left blank.
                         outputFile.WriteLine("LORVATRA V1.00");
-                        outputFile.WriteLine("-nomBateau="+form1.textBox1.Text);
-                        outputFile.WriteLine("-nomSkipper="+form1.textBox2.Text);
+                        outputFile.WriteLine("-nomBateau="+form1.textBox2.Text);
+                        outputFile.WriteLine("-nomSkipper="+form1.textBox1.Text);
                         outputFile.WriteLine("-typeBateau=");
                         outputFile.WriteLine("-posAntenne=");
 

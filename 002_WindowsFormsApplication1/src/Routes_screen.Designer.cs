@@ -985,7 +985,7 @@ namespace WindowsFormsApplication1
                     {
                         //we have  the data
                         for (int i = 0; i < num_bytes; i++)
-                            buffer_Route_Data_Received[i] = Main.RX_buffer[i];
+                            buffer_Route_Data_Received[i] = Main.RX_buffer[i + 5];
                         Main.NSCOMport_DiscardInBuffer();
                         Update_Routes();
                         break;
