@@ -433,7 +433,7 @@ namespace WindowsFormsApplication1
             // 
             // WPBindingSource_route
             // 
-            this.WPBindingSource_route.DataSource = typeof(Lorvatra.Types.Waypoints);
+            this.WPBindingSource_route.DataSource = typeof(Lorvatra.Types.Waypoint);
 
             splitContainer1 = new System.Windows.Forms.SplitContainer();
             splitContainer1.Panel1.SuspendLayout();

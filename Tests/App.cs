@@ -1,0 +1,141 @@
+using System;
+using System.Configuration;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using WindowsFormsApplication1;
+
+/// <summary>
+/// Starts the program once per test process as Program.Main starts it, on a thread of its own,
+/// and reaches its window from the tests.
+/// </summary>
+public static class App
+{
+    const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+    static Main main;
+
+    public static Main Main
+    {
+        get
+        {
+            if (main == null)
+            {
+                MethodInfo entry = typeof(Main).Assembly.GetType("WindowsFormsApplication1.Program").GetMethod("Main", All);
+                Thread ui = new Thread(() =>
+                {
+                    try { entry.Invoke(null, null); }
+                    catch (TargetInvocationException) { Thread.ResetAbort(); }
+                });
+                ui.SetApartmentState(ApartmentState.STA);
+                ui.IsBackground = true;
+                ui.Start();
+                Until(() => Application.OpenForms.OfType<Main>().Any(f => f.Visible), 30000);
+                main = Application.OpenForms.OfType<Main>().First();
+                Until(() => Ui(() => Get<BindingSource>("WPBindingSource").Count == 100), 10000);
+            }
+            return main;
+        }
+    }
+
+    /// <summary>Saves a user setting before the program starts, as an earlier run would have.</summary>
+    public static void Seed(string name, object value)
+    {
+        if (main != null) return;
+        ApplicationSettingsBase settings = (ApplicationSettingsBase)typeof(Main).GetField("param_user", All).GetValue(null);
+        settings[name] = value;
+        settings.Save();
+    }
+
+    public static T Ui<T>(Func<T> f) { return (T)Main.Invoke(f); }
+    public static void Ui(Action a) { Main.Invoke(a); }
+
+    /// <summary>Runs a handler on the window's thread without waiting for it, for handlers that show a dialog.</summary>
+    public static void Post(string handler, params object[] args) { Main.BeginInvoke(new Action(() => Call(handler, args))); }
+
+    public static object Call(string method, params object[] args)
+    {
+        return typeof(Main).GetMethods(All).First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(main, args);
+    }
+
+    public static void Click(string handler) { Ui(() => Call(handler, null, EventArgs.Empty)); }
+
+    public static T Get<T>(string field) { return (T)Field(typeof(Main), field).GetValue(main); }
+    public static T Get<T>(object owner, string field) { return (T)Field(owner.GetType(), field).GetValue(owner); }
+    public static void Set(string field, object value) { Field(typeof(Main), field).SetValue(main, value); }
+
+    static FieldInfo Field(Type t, string name)
+    {
+        FieldInfo f = t.GetField(name, All);
+        if (f == null) return Field(t.BaseType, name);
+        return f;
+    }
+
+    public static void Until(Func<bool> condition, int ms = 10000)
+    {
+        DateTime end = DateTime.Now.AddMilliseconds(ms);
+        while (!condition())
+        {
+            if (DateTime.Now > end) throw new TimeoutException();
+            Thread.Sleep(20);
+        }
+    }
+
+    /// <summary>Waits for an open window other than Main that matches, on the window's thread.</summary>
+    public static Form Dialog(Func<Form, bool> match, int ms = 10000)
+    {
+        Form found = null;
+        Until(() => (found = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != main && f.Visible && match(f)))) != null, ms);
+        return found;
+    }
+
+    /// <summary>Answers the next dialog that has a button with this text.</summary>
+    public static string Answer(string button)
+    {
+        Form dialog = Dialog(f => Buttons(f).Any(b => b.Text == button));
+        return Ui(() =>
+        {
+            string text = string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
+            Buttons(dialog).First(b => b.Text == button).PerformClick();
+            return text;
+        });
+    }
+
+    static System.Collections.Generic.IEnumerable<Button> Buttons(Control c)
+    {
+        foreach (Control child in c.Controls)
+        {
+            if (child is Button) yield return (Button)child;
+            foreach (Button b in Buttons(child)) yield return b;
+        }
+    }
+
+    public static string Run(string file, string args)
+    {
+        Process p = Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true });
+        string output = p.StandardOutput.ReadToEnd();
+        p.WaitForExit();
+        return output;
+    }
+
+    [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
+    [DllImport("libX11.so.6")] static extern IntPtr XInternAtom(IntPtr display, string name, bool onlyIfExists);
+    [DllImport("libX11.so.6")] static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, IntPtr[] xevent);
+    [DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr display);
+
+    /// <summary>Asks a window to close as a window manager's close button does (WM_DELETE_WINDOW).</summary>
+    public static void CloseWindow(string window)
+    {
+        IntPtr display = XOpenDisplay(IntPtr.Zero);
+        IntPtr[] xevent = new IntPtr[24];
+        xevent[0] = (IntPtr)33;
+        xevent[4] = (IntPtr)long.Parse(window);
+        xevent[5] = XInternAtom(display, "WM_PROTOCOLS", false);
+        xevent[6] = (IntPtr)32;
+        xevent[7] = XInternAtom(display, "WM_DELETE_WINDOW", false);
+        XSendEvent(display, xevent[4], false, IntPtr.Zero, xevent);
+        XCloseDisplay(display);
+    }
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Lorvatra.Types;
+using WindowsFormsApplication1;
+using Xunit;
+
+/// <summary>The program as a new user starts it, with no saved settings and no dongle.</summary>
+public class StartTests
+{
+    [Fact]
+    public void MainWindowShowsTabsGridListsAndDisconnectedState()
+    {
+        App.Ui(() =>
+        {
+            Assert.Equal(5, App.Get<TabControl>("tabControl").TabPages.Count);
+            Assert.Equal("GPS Data", App.Get<TabControl>("tabControl").TabPages[1].Text);
+            DataGridView grid = App.Get<DataGridView>("WPdataGridView");
+            Assert.Equal(100, grid.Rows.Count);
+            for (int i = 0; i < 100; i++)
+            {
+                Assert.Equal((short)i, grid[0, i].Value);
+            }
+            Assert.Equal("E000°00.000'", grid[2, 99].Value);
+            Assert.Equal("N00°00.000'", grid[3, 99].Value);
+
+            var start = new Dictionary<string, int> {
+                { "comboBoxMagVar", 45 }, { "comboBoxDevOffset", 179 }, { "comboBoxRoute", 3 }, { "comboBoxSLDOffset", 0 },
+                { "comboBoxBarGraph", 3 }, { "comboBoxTIMExit", 0 }, { "comboBoxWPheading", 4 }, { "comboBoxWPspeed", 4 },
+                { "comboBoxWPdistance", 4 }, { "comboBoxWPDiffheading", 4 }, { "comboBoxSLDExit", 4 }, { "comboBoxCalib", 0 },
+                { "comboBoxLoggerGPS", 2 }, { "comboBoxLoggerGPScondition", 0 }, { "comboBoxMAGGPS_Head", 0 } };
+            foreach (var box in start)
+            {
+                Assert.Equal(box.Key + " " + box.Value, box.Key + " " + App.Get<ComboBox>(box.Key).SelectedIndex);
+            }
+            Assert.Equal("0 degree", App.Get<ComboBox>("comboBoxMagVar").Text);
+            Assert.Equal("+0h00", App.Get<ComboBox>("timezonecomboBox").Text);
+            Assert.Equal("Meters", App.Get<ComboBox>("altitudecomboBox").Text);
+            Assert.Equal("Nautical Miles", App.Get<ComboBox>("distancecomboBox").Text);
+            Assert.Equal("Disconnected", App.Get<Label>("labelUSB_connectivity").Text);
+        });
+        var seen = new HashSet<bool>();
+        for (int i = 0; i < 15; i++)
+        {
+            seen.Add(App.Ui(() => App.Get<PictureBox>("pictureBoxantenna").Visible));
+            System.Threading.Thread.Sleep(100);
+        }
+        Assert.Equal(2, seen.Count);
+    }
+
+    [Fact]
+    public void RoutesWindowAndDialogsBuildWithTheirResources()
+    {
+        App.Post("Routes_Button_click", null, EventArgs.Empty);
+        Form routes = App.Dialog(f => f is Routes_screen);
+        App.Ui(() => routes.Close());
+        App.Until(() => !Main.Routes_screen_is_displayed);
+        App.Ui(() =>
+        {
+            new RF_Tune("English").Dispose();
+            new Export_GPS_Data_Screen("English").Dispose();
+        });
+    }
+}
