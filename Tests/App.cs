@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using WindowsFormsApplication1;
+using Xunit;
 
 /// <summary>
 /// Starts the program once per test process as Program.Main starts it, on a thread of its own,
@@ -53,14 +54,26 @@ public static class App
     public static void Ui(Action a) { Main.Invoke(a); }
 
     /// <summary>Runs a handler on the window's thread without waiting for it, for handlers that show a dialog.</summary>
-    public static void Post(string handler, params object[] args) { Main.BeginInvoke(new Action(() => Call(handler, args))); }
+    public static ManualResetEvent Post(string handler, params object[] args) { return Post(main, () => Call(handler, args)); }
+
+    public static ManualResetEvent Post(Control owner, Action action)
+    {
+        ManualResetEvent done = new ManualResetEvent(false);
+        owner.BeginInvoke(new Action(() => { action(); done.Set(); }));
+        return done;
+    }
 
     public static object Call(string method, params object[] args)
     {
         return typeof(Main).GetMethods(All).First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(main, args);
     }
 
-    public static void Click(string handler) { Ui(() => Call(handler, null, EventArgs.Empty)); }
+    public static object CallOn(object target, string method, params object[] args)
+    {
+        return target.GetType().GetMethods(All).First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
+    }
+
+    public static void Click(string handler) { Assert.True(Post(handler, null, EventArgs.Empty).WaitOne(60000), handler); }
 
     public static T Get<T>(string field) { return (T)Field(typeof(Main), field).GetValue(main); }
     public static T Get<T>(object owner, string field) { return (T)Field(owner.GetType(), field).GetValue(owner); }
@@ -92,13 +105,13 @@ public static class App
     }
 
     /// <summary>Answers the next dialog that has a button with this text.</summary>
-    public static string Answer(string button)
+    public static string Answer(string button, int ms = 10000)
     {
-        Form dialog = Dialog(f => Buttons(f).Any(b => b.Text == button));
+        Form dialog = Dialog(f => Buttons(f).Any(b => b.Text.Replace("&", "") == button), ms);
         return Ui(() =>
         {
             string text = string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
-            Buttons(dialog).First(b => b.Text == button).PerformClick();
+            Buttons(dialog).First(b => b.Text.Replace("&", "") == button).PerformClick();
             return text;
         });
     }
@@ -110,6 +123,23 @@ public static class App
             if (child is Button) yield return (Button)child;
             foreach (Button b in Buttons(child)) yield return b;
         }
+    }
+
+    static Process device;
+
+    /// <summary>Starts the stand-in of the dongle and the instrument (stubs/device.sh) with these options.</summary>
+    public static void StartDevice(string options)
+    {
+        string root = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(App).Assembly.Location), "../../../.."));
+        device = Process.Start(new ProcessStartInfo("bash", root + "/stubs/device.sh " + options) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+        Until(() => System.IO.File.Exists("/dev/ttyUSB0"));
+    }
+
+    public static void StopDevice()
+    {
+        Run("kill", device.Id.ToString());
+        device.WaitForExit();
+        Until(() => !System.IO.File.Exists("/dev/ttyUSB0"));
     }
 
     public static string Run(string file, string args)

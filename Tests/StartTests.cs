@@ -62,4 +62,27 @@ public class StartTests
             new Export_GPS_Data_Screen("English").Dispose();
         });
     }
+
+    [Fact]
+    public void DeviceButtonsDoNothingWhileDisconnected()
+    {
+        foreach (string handler in new[] { "Button_ReadWPfromdevice", "Button_SaveWPtodevice", "Button_Erase_WP", "Button_Erase_Route",
+            "setupsavetodevice", "setuploadfromdevice", "Click_RF" })
+        {
+            App.Click(handler);
+        }
+        App.Post("Routes_Button_click", null, EventArgs.Empty);
+        Form routes = App.Dialog(f => f is Routes_screen);
+        foreach (string handler in new[] { "read_route_from_device_Click", "Save_route_on_device_Click", "Route_read_WP_Click" })
+        {
+            Assert.True(App.Post(routes, () => App.CallOn(routes, handler, null, EventArgs.Empty)).WaitOne(5000), handler);
+        }
+        App.Ui(() =>
+        {
+            Assert.Single(Application.OpenForms.Cast<Form>().Where(f => f != App.Main));
+            routes.Close();
+            Assert.False(App.Get<ProgressBar>("progressBarWP").Visible);
+            Assert.Equal("E000°00.000'", ((Waypoint)App.Get<BindingSource>("WPBindingSource")[0]).Wp_Longitude);
+        });
+    }
 }

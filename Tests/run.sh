@@ -9,6 +9,7 @@ if [ -z "${TTYS0_MASKED:-}" ]; then
     exec env TTYS0_MASKED=1 unshare -m --propagation private sh -c 'mount --bind /dev/null /dev/ttyS0 && exec bash Tests/run.sh'
 fi
 dotnet build Tests/Tests.csproj -v q -nologo || exit 1
+bash stubs/device.sh build || exit 1
 if [ -z "${DISPLAY:-}" ]; then
     Xvfb :97 -screen 0 1280x1024x24 >/dev/null 2>&1 &
     trap "kill $! 2>/dev/null" EXIT
@@ -19,13 +20,14 @@ runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.conso
 passed=0; failed=0
 for class in $(grep -ho "^public class [A-Za-z]*Tests" Tests/*.cs | cut -d' ' -f3); do
     home=$(mktemp -d)
-    out=$(HOME=$home MONO_IOMAP=all mono "$runner" Tests/bin/Debug/net48/Tests.dll -class "$class" -noappdomain -noshadow -parallel none 2>"$home/stderr")
+    out=$(HOME=$home MONO_IOMAP=all LD_PRELOAD=$PWD/stubs/bin/modemlines.so mono "$runner" Tests/bin/Debug/net48/Tests.dll -class "$class" -noappdomain -noshadow -parallel none 2>"$home/stderr")
     echo "$out" | grep -v -x -e "/dev/tty.*" -e IOException -e "Com port close" -e "Send pairing"
     echo "$out" | grep -q "Failed: 0," || cat "$home/stderr"
     total=$(echo "$out" | grep -o "Total: [0-9]*" | tail -1 | cut -d' ' -f2)
     bad=$(echo "$out" | grep -o "Failed: [0-9]*" | tail -1 | cut -d' ' -f2)
     if [ -z "$total" ]; then total=1; bad=1; echo "$class: the runner ended without a summary"; fi
     passed=$((passed + total - bad)); failed=$((failed + bad))
+    pkill -f "link=/dev/ttyUSB0"
     rm -rf "$home"
 done
 echo "$passed passed, $failed failed"

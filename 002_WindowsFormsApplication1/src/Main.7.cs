@@ -132,55 +132,55 @@ namespace WindowsFormsApplication1
         // itself over to the window's thread; "true" and "false" set a control's visibility.
         private void Set_Text_labelUSB_connectivity(string text)
         {
-            if (labelUSB_connectivity.InvokeRequired) Invoke(new SetTextCallback(Set_Text_labelUSB_connectivity), new object[] { text });
+            if (InvokeRequired) Invoke(new SetTextCallback(Set_Text_labelUSB_connectivity), new object[] { text });
             else labelUSB_connectivity.Text = text;
         }
 
         private void Set_Connected_Device_ID_Label4(string text)
         {
-            if (Device_upgrade_label4.InvokeRequired) Invoke(new SetTextCallback(Set_Connected_Device_ID_Label4), new object[] { text });
+            if (InvokeRequired) Invoke(new SetTextCallback(Set_Connected_Device_ID_Label4), new object[] { text });
             else Device_upgrade_label4.Text = text;
         }
 
         private void Set_DevUpgrade_Label2(string text)
         {
-            if (Device_upgrade_label2.InvokeRequired) Invoke(new SetTextCallback(Set_DevUpgrade_Label2), new object[] { text });
+            if (InvokeRequired) Invoke(new SetTextCallback(Set_DevUpgrade_Label2), new object[] { text });
             else Device_upgrade_label2.Text = text;
         }
 
         private void Set_Picture_Box(string text)
         {
-            if (pictureBoxdeviceID.InvokeRequired) Invoke(new SetTextCallback(Set_Picture_Box), new object[] { text });
+            if (InvokeRequired) Invoke(new SetTextCallback(Set_Picture_Box), new object[] { text });
             else pictureBoxdeviceID.Visible = (text == "true");
         }
 
         private void Set_Picture_BoxAntenna(string text)
         {
-            if (pictureBoxantenna.InvokeRequired) Invoke(new SetTextCallbackBoxAntenna(Set_Picture_BoxAntenna), new object[] { text });
+            if (InvokeRequired) Invoke(new SetTextCallbackBoxAntenna(Set_Picture_BoxAntenna), new object[] { text });
             else pictureBoxantenna.Visible = (text == "true");
         }
 
         private void Set_progressBarGPS_visible_state(string text)
         {
-            if (progressBarGPS.InvokeRequired) Invoke(new SetTextCallback(Set_progressBarGPS_visible_state), new object[] { text });
+            if (InvokeRequired) Invoke(new SetTextCallback(Set_progressBarGPS_visible_state), new object[] { text });
             else progressBarGPS.Visible = (text == "true");
         }
 
         private void Set_progressBarWP_visible_state(string text)
         {
-            if (progressBarWP.InvokeRequired) Invoke(new SetTextCallback(Set_progressBarWP_visible_state), new object[] { text });
+            if (InvokeRequired) Invoke(new SetTextCallback(Set_progressBarWP_visible_state), new object[] { text });
             else progressBarWP.Visible = (text == "true");
         }
 
         private void Set_button_RF_Tune_Visible(string text)
         {
-            if (button_RF_Tune.InvokeRequired) Invoke(new SetTextCallback(Set_button_RF_Tune_Visible), new object[] { text });
+            if (InvokeRequired) Invoke(new SetTextCallback(Set_button_RF_Tune_Visible), new object[] { text });
             else button_RF_Tune.Visible = (text == "true");
         }
 
         private void Set_NMEAcomboBox(byte j)
         {
-            if (comboBoxNMEA.InvokeRequired) Invoke(new set_NMEABOX_index_Call_Back(Set_NMEAcomboBox), new object[] { j });
+            if (InvokeRequired) Invoke(new set_NMEABOX_index_Call_Back(Set_NMEAcomboBox), new object[] { j });
             else if (j < comboBoxNMEA.Items.Count) comboBoxNMEA.SelectedIndex = j;
         }
 

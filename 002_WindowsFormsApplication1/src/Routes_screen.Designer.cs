@@ -611,7 +611,7 @@ namespace WindowsFormsApplication1
             dataGridView_Route.AllowUserToResizeColumns = false;
             dataGridView_Route.AllowUserToResizeRows = false;
 
-            dataGridView_Route.AlternatingRowsDefaultCellStyle = null;
+            dataGridView_Route.AlternatingRowsDefaultCellStyle = new DataGridViewCellStyle();
             dataGridView_Route.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             dataGridView_Route.Cursor = System.Windows.Forms.Cursors.Hand;
             dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
