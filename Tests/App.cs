@@ -50,15 +50,20 @@ public static class App
         settings.Save();
     }
 
-    public static T Ui<T>(Func<T> f) { return (T)Main.Invoke(f); }
-    public static void Ui(Action a) { Main.Invoke(a); }
+    // A call handed to the window's thread runs in the caller's culture, so the caller takes the
+    // culture that Main() gives that thread.
+    static void Culture() { Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB"); }
+
+    public static T Ui<T>(Func<T> f) { Culture(); return (T)Main.Invoke(f); }
+    public static void Ui(Action a) { Culture(); Main.Invoke(a); }
 
     /// <summary>Runs a handler on the window's thread without waiting for it, for handlers that show a dialog.</summary>
-    public static ManualResetEvent Post(string handler, params object[] args) { return Post(main, () => Call(handler, args)); }
+    public static ManualResetEvent Post(string handler, params object[] args) { return Post(Main, () => Call(handler, args)); }
 
     public static ManualResetEvent Post(Control owner, Action action)
     {
         ManualResetEvent done = new ManualResetEvent(false);
+        Culture();
         owner.BeginInvoke(new Action(() => { action(); done.Set(); }));
         return done;
     }
@@ -110,9 +115,32 @@ public static class App
         Form dialog = Dialog(f => Buttons(f).Any(b => b.Text.Replace("&", "") == button), ms);
         return Ui(() =>
         {
-            string text = string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
+            string text = string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text)
+                .Concat(dialog.GetType().GetFields(All).Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(dialog))));
             Buttons(dialog).First(b => b.Text.Replace("&", "") == button).PerformClick();
             return text;
+        });
+    }
+
+    /// <summary>Types a path into the next open or save dialog and confirms it.</summary>
+    public static void AnswerFile(string path)
+    {
+        Form dialog = Dialog(f => f.Controls.Cast<Control>().Any(c => c.GetType().Name == "MWFFileView"));
+        Ui(() =>
+        {
+            dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+            Buttons(dialog).First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
+        });
+    }
+
+    /// <summary>Chooses a folder in the next folder dialog and confirms it.</summary>
+    public static void AnswerFolder(string path)
+    {
+        Form dialog = Dialog(f => f.Controls.OfType<TreeView>().Any());
+        Ui(() =>
+        {
+            ((FolderBrowserDialog)Field(dialog.GetType(), "owner").GetValue(dialog)).SelectedPath = path;
+            Buttons(dialog).First(b => b.Text == "OK").PerformClick();
         });
     }
 

@@ -332,8 +332,8 @@ namespace WindowsFormsApplication1
                                             longitude_tmp += ((float)longitude_deci) * 1000000f;
 
                                         GPS_Point tmp = new GPS_Point();
-                                        tmp.latitude = (int)latitude_tmp;
-                                        tmp.longitude = (int)longitude_tmp;
+                                        tmp.latitude = (int)Math.Round(latitude_tmp);
+                                        tmp.longitude = (int)Math.Round(longitude_tmp);
 
                                         // Each field is found by a key that ends both its English
                                         // and its French label ("Alt:" or "ude:" of Altitude:). A
@@ -714,7 +714,7 @@ namespace WindowsFormsApplication1
                                 }
                                 else
                                 {
-                                    to_write[index] += "Altitude:" + navigation.GPS_Points[point_n].altitude + " Meters   GPS Heading (COG):" + navigation.GPS_Points[point_n].track + "°     " + "Magnetic track:" + navigation.GPS_Points[point_n].track_HDG + "°     ";
+                                    to_write[index] += "Altitude:" + navigation.GPS_Points[point_n].altitude + " Meters   GPS Heading (COG):" + navigation.GPS_Points[point_n].track + "°     " + "Magnetic track: " + navigation.GPS_Points[point_n].track_HDG + "°     ";
                                     to_write[index] += "Speed:" + (float)navigation.GPS_Points[point_n].instant_speed / 10f + " Kts     Roll:" + navigation.GPS_Points[point_n].tilt_angle + "°     Pitch:" + navigation.GPS_Points[point_n].pitch_angle + "°     ";
                                 }
 

@@ -244,7 +244,7 @@ namespace WindowsFormsApplication1
             }
 
 
-            textBoxGPS.Lines = text_lines;
+            textBoxGPS.Text = string.Join(Environment.NewLine, text_lines);
 
             progressBarGPS.Value = 0;
             progressBarGPS.Visible = false;
