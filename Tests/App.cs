@@ -122,12 +122,13 @@ public static class App
         });
     }
 
-    /// <summary>Types a path into the next open or save dialog and confirms it.</summary>
-    public static void AnswerFile(string path)
+    /// <summary>Types a path into the next open or save dialog, with the file type chosen (from 1) when given, and confirms it.</summary>
+    public static void AnswerFile(string path, int filter = 0)
     {
         Form dialog = Dialog(f => f.Controls.Cast<Control>().Any(c => c.GetType().Name == "MWFFileView"));
         Ui(() =>
         {
+            if (filter > 0) dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDownList).SelectedIndex = filter - 1;
             dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
             Buttons(dialog).First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
         });

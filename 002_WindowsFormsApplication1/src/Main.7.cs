@@ -185,6 +185,18 @@ namespace WindowsFormsApplication1
         }
 
         /// <summary>
+        /// The navigator's add: a new waypoint at the end of the list, made the current one (as
+        /// BindingSource.AddNew does on .NET and not on Mono) before bindingNavigatorAddNewItem_Click
+        /// numbers it. The grid's edits reach WPBindingSource_CurrentItemChanged through
+        /// CellValueChanged, since Mono's BindingSource does not see a plain list's items change.
+        /// </summary>
+        private void bindingNavigatorAddNew(object sender, EventArgs e)
+        {
+            WPBindingSource.AddNew();
+            WPBindingSource.MoveLast();
+        }
+
+        /// <summary>
         /// Mono never raises SerialPort.DataReceived, so there this loop hands the waiting bytes to
         /// the same handler, once they have stopped arriving, until exit_GUI is set.
         /// </summary>

@@ -331,7 +331,6 @@ namespace WindowsFormsApplication1
             // 
             // WPbindingNavigator
             // 
-            this.WPbindingNavigator.AddNewItem = this.bindingNavigatorAddNewItem;
             this.WPbindingNavigator.BindingSource = this.WPBindingSource;
             this.WPbindingNavigator.CountItem = this.bindingNavigatorCountItem;
             this.WPbindingNavigator.DeleteItem = this.bindingNavigatorDeleteItem;
@@ -352,6 +351,7 @@ namespace WindowsFormsApplication1
             this.WPbindingNavigator.PositionItem = this.bindingNavigatorPositionItem;
             this.bindingNavigatorAddNewItem.Name = "bindingNavigatorAddNewItem";
             this.bindingNavigatorAddNewItem.Text = "+";
+            this.bindingNavigatorAddNewItem.Click += new System.EventHandler(this.bindingNavigatorAddNew);
             this.bindingNavigatorAddNewItem.Click += new System.EventHandler(this.bindingNavigatorAddNewItem_Click);
             this.bindingNavigatorCountItem.Name = "bindingNavigatorCountItem";
             this.bindingNavigatorCountItem.Text = "/ {0}";
@@ -380,6 +380,7 @@ namespace WindowsFormsApplication1
             this.dataGridViewTextBoxColumn7,
             this.dataGridViewTextBoxColumn8});
             this.WPdataGridView.DataSource = this.WPBindingSource;
+            this.WPdataGridView.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.WPBindingSource_CurrentItemChanged);
             this.WPdataGridView.Location = new System.Drawing.Point(6, 32);
             this.WPdataGridView.Name = "WPdataGridView";
             this.WPdataGridView.Size = new System.Drawing.Size(520, 490);
