@@ -108,6 +108,12 @@ public class GpsFileTests
 
         string[] nmea = Export("button_vsail", d => { });
         Assert.StartsWith("$PNOVA,1,-33.86,151.21,180,12.1,10,15,6,2026,23,59,58*", File.ReadAllLines(nmea[1])[0]);
+        foreach (string line in replay.Skip(5).Concat(File.ReadAllLines(nmea[0])))
+        {
+            int star = line.IndexOf('*');
+            int sum = line.Substring(1, star - 1).Aggregate(0, (x, c) => x ^ c);
+            Assert.Equal(sum.ToString("X2"), line.Substring(star + 1));
+        }
 
         string[] gpx = Export("button_GPX", d => { });
         XNamespace ns = "http://www.topografix.com/GPX/1/1";

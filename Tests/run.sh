@@ -16,6 +16,13 @@ if [ -z "${DISPLAY:-}" ]; then
     export DISPLAY=:97
     sleep 2
 fi
+# The print test prints on CUPS's PDF printer (cups-pdf), set up here when it is missing.
+if ! lpstat -p PDF >/dev/null 2>&1; then
+    pgrep -x cupsd >/dev/null || cupsd
+    sleep 1
+    lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null
+fi
+lpoptions -d PDF >/dev/null
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 passed=0; failed=0
 for class in $(grep -ho "^public class [A-Za-z]*Tests" Tests/*.cs | cut -d' ' -f3); do

@@ -209,8 +209,8 @@ namespace WindowsFormsApplication1
             printDialogwp.AllowSomePages = true;
             printDialogwp.ShowHelp = true;
             printDialogwp.Document = wpprint;
-            // The handler is attached on every call, so printing more than once adds document_wp
-            // again each time.
+            // Detached first, so that printing again does not add document_wp a second time.
+            wpprint.PrintPage -= new PrintPageEventHandler(document_wp);
             wpprint.PrintPage += new PrintPageEventHandler(document_wp);
 
             if (printDialogwp.ShowDialog() == DialogResult.OK)
@@ -219,15 +219,22 @@ namespace WindowsFormsApplication1
             }
         }
 
+        private int wp_printed_rows = 0;
+
         private void document_wp(object sender, PrintPageEventArgs e)
         {
             string printing_string = null;
-            // A string that starts as null and has text appended behaves as an empty string. All
-            // rows go onto one page, starting at (10,10).
-            foreach (Waypoint wp in WPBindingSource)
-                printing_string += wp.Wp_number.ToString() + "   " + wp.Wp_Name + "    " + wp.Wp_Longitude + "   " + wp.Wp_Latitude + "\r\n";
-            
             Font printFont = new Font("Microsoft Sans Serif", 12, FontStyle.Regular);
+            // A string that starts as null and has text appended behaves as an empty string. Each
+            // page takes the rows that fit below (10,10), and the next page goes on from there.
+            int rows_per_page = (int)((e.PageBounds.Height - 20) / printFont.GetHeight(e.Graphics));
+            int row = 0;
+            foreach (Waypoint wp in WPBindingSource)
+                if (row++ >= wp_printed_rows && row <= wp_printed_rows + rows_per_page)
+                    printing_string += wp.Wp_number.ToString() + "   " + wp.Wp_Name + "    " + wp.Wp_Longitude + "   " + wp.Wp_Latitude + "\r\n";
+            wp_printed_rows += rows_per_page;
+            e.HasMorePages = wp_printed_rows < WPBindingSource.Count;
+            if (!e.HasMorePages) wp_printed_rows = 0;
             e.Graphics.DrawString(printing_string, printFont, Brushes.Black, 10, 10);
         }
 

@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Lorvatra.Types;
+using WindowsFormsApplication1;
+using Xunit;
+
+/// <summary>The routes window's editing and files.</summary>
+public class RoutesFileTests
+{
+    static readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "rte-" + Guid.NewGuid())).FullName;
+
+    static Form Open()
+    {
+        App.Post("Routes_Button_click", null, EventArgs.Empty);
+        return App.Dialog(f => f is Routes_screen);
+    }
+
+    static DataGridView[] Routes(Form routes) { return App.Get<DataGridView[]>(routes, "rtes"); }
+
+    static string[] Rows(DataGridView route) { return route.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray(); }
+
+    static void Drop(Form routes, DataGridView route, string text)
+    {
+        var drop = new DragEventArgs(new DataObject(DataFormats.Text, text), 0, 0, 0, DragDropEffects.All, DragDropEffects.Copy);
+        App.CallOn(routes, "DragDrop_gridroute", route, drop);
+    }
+
+    [Fact]
+    public void RoutesAreAddedDeletedFilledByDragKeptAcrossReopeningAndSavedAndOpenedAsRte()
+    {
+        App.Ui(() =>
+        {
+            BindingSource list = App.Get<BindingSource>("WPBindingSource");
+            ((Waypoint)list[3]).Wp_Name = "AAA";
+            ((Waypoint)list[7]).Wp_Name = "BBB";
+            ((Waypoint)list[7]).Wp_Latitude = "S45°30.500'";
+            ((Waypoint)list[7]).Wp_Longitude = "W003°15.250'";
+        });
+        Form routes = Open();
+        App.Ui(() =>
+        {
+            App.CallOn(routes, "Button_Add_Route", null, EventArgs.Empty);
+            App.CallOn(routes, "Button_Add_Route", null, EventArgs.Empty);
+            Assert.Equal(3, Routes(routes).Count(r => r != null));
+            App.CallOn(routes, "click_gridroute", Routes(routes)[1], EventArgs.Empty);
+            App.CallOn(routes, "Button_Route_Delete", null, EventArgs.Empty);
+            Assert.Equal(2, Routes(routes).Count(r => r != null));
+            Drop(routes, Routes(routes)[0], "1234563 - AAA");
+            Drop(routes, Routes(routes)[0], "1234567 - BBB");
+            Drop(routes, Routes(routes)[1], "1234567 - BBB");
+            routes.Close();
+        });
+        App.Until(() => !Main.Routes_screen_is_displayed);
+
+        routes = Open();
+        App.Ui(() =>
+        {
+            Assert.Equal(new[] { "3 - AAA", "7 - BBB" }, Rows(Routes(routes)[0]).OrderBy(r => r).ToArray());
+            Assert.Equal(new[] { "7 - BBB" }, Rows(Routes(routes)[1]));
+        });
+        string[] before = App.Ui(() => Rows(Routes(routes)[0]));
+
+        string rte = Path.Combine(folder, "two.rte");
+        App.Post(routes, () => App.CallOn(routes, "Route_save_file_Click", null, EventArgs.Empty));
+        App.AnswerFile(rte, 1);
+        App.Until(() => File.Exists(rte) && File.ReadAllLines(rte).Length == 3);
+        Assert.Equal(new[] { before[0].Split(' ')[0], before[1].Split(' ')[0], "135" }, File.ReadAllLines(rte));
+
+        string kml = Path.Combine(folder, "two.kml");
+        App.Post(routes, () => App.CallOn(routes, "Route_save_file_Click", null, EventArgs.Empty));
+        App.AnswerFile(kml, 2);
+        App.Until(() => File.Exists(kml) && File.ReadAllText(kml).Contains("</kml>"));
+        System.Xml.Linq.XDocument.Load(kml);
+        Assert.Contains("0.000000,0.000000,0 -3.1525,-45.305", File.ReadAllText(kml));
+
+        App.Ui(() => { Routes(routes)[0].Rows.Clear(); Routes(routes)[1].Rows.Clear(); });
+        App.Post(routes, () => App.CallOn(routes, "Route_open_file_Click", null, EventArgs.Empty));
+        App.AnswerFile(rte, 1);
+        App.Answer("OK");
+        App.Until(() => App.Ui(() => Routes(routes)[1] != null && Routes(routes)[1].Rows.Count == 1));
+        App.Ui(() =>
+        {
+            Assert.Equal(before, Rows(Routes(routes)[0]));
+            Assert.Equal(new[] { "7 - BBB" }, Rows(Routes(routes)[1]));
+            routes.Close();
+        });
+    }
+}
