@@ -41,13 +41,18 @@ public static class App
         }
     }
 
+    /// <summary>The program's user settings (Main.param_user).</summary>
+    public static ApplicationSettingsBase Settings
+    {
+        get { return (ApplicationSettingsBase)typeof(Main).GetField("param_user", All).GetValue(null); }
+    }
+
     /// <summary>Saves a user setting before the program starts, as an earlier run would have.</summary>
     public static void Seed(string name, object value)
     {
         if (main != null) return;
-        ApplicationSettingsBase settings = (ApplicationSettingsBase)typeof(Main).GetField("param_user", All).GetValue(null);
-        settings[name] = value;
-        settings.Save();
+        Settings[name] = value;
+        Settings.Save();
     }
 
     // A call handed to the window's thread runs in the caller's culture, so the caller takes the
@@ -82,7 +87,6 @@ public static class App
 
     public static T Get<T>(string field) { return (T)Field(typeof(Main), field).GetValue(main); }
     public static T Get<T>(object owner, string field) { return (T)Field(owner.GetType(), field).GetValue(owner); }
-    public static void Set(string field, object value) { Field(typeof(Main), field).SetValue(main, value); }
 
     static FieldInfo Field(Type t, string name)
     {

@@ -172,7 +172,7 @@ public class RadioTuneTests
 
     static sbyte Offset()
     {
-        return App.Ui(() => (sbyte)((System.Configuration.ApplicationSettingsBase)typeof(Main).GetField("param_user", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))["RF_Dongle_frequency_offset"]);
+        return App.Ui(() => (sbyte)App.Settings["RF_Dongle_frequency_offset"]);
     }
 
     [Fact]
