@@ -153,12 +153,12 @@ public class DeviceTests
     }
 }
 
-/// <summary>The RF tune, against a stand-in whose instrument sits at radio offset -6.</summary>
+/// <summary>The RF tune, against a stand-in whose instrument sits at radio offset -15, heard within 30 steps of it.</summary>
 public class RadioTuneTests
 {
     static RadioTuneTests()
     {
-        App.StartDevice("--offset -6");
+        App.StartDevice("--offset -15");
     }
 
     static ManualResetEvent Open(string button)
@@ -181,7 +181,7 @@ public class RadioTuneTests
         var tune = Open("button_RF_Start");
         App.Answer("OK", 200000);
         Assert.True(tune.WaitOne(200000));
-        Assert.InRange(Offset(), -9, -3);
+        Assert.InRange(Offset(), -21, -9);
         Assert.Contains("(" + Offset() + ")", App.Ui(() => App.Get<ToolTip>("toolTip1").GetToolTip(App.Get<Button>("button_RF_Tune"))));
 
         sbyte found = Offset();

@@ -12,7 +12,7 @@ static class DeviceStandIn
 {
     const byte FIRMWARE_VERSION = 0x1B, BOOT_LOADER_VERSION = 0x1C, RADIO = 0xF2, RELAYED = 0xE6;
     const byte PAIRING = 0x23, GET_ID = 0x21, GET_SERIAL_NUMBER = 0x22, READ_MEMORY = 0xCD, WRITE_MEMORY = 0xCC;
-    const int FSCTRL0 = 0x0C, WINDOW = 12, FLASH_BASE = 0x80000;
+    const int FSCTRL0 = 0x0C, WINDOW = 30, FLASH_BASE = 0x80000;
     const string BOOT_LOADER_ID = "NS360 BOOT V 1.2", DEVICE_ID = "NS360 V2P   1.05";
 
     static readonly byte[] memory = new byte[0x10000];
