@@ -18,7 +18,7 @@ public class CloseTests
         start.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(home, "data");
         Process program = Process.Start(start);
         string window = "";
-        App.Until(() => (window = App.Run("xdotool", "search --name \"Wireless Manager\"").Trim()) != "", 30000);
+        App.Until(() => (window = App.Run("xdotool", "search --onlyvisible --name \"Wireless Manager\"").Trim()) != "", 30000);
         window = window.Split('\n').Last();
         Thread.Sleep(2000);
         App.Run("xdotool", "mousemove --window " + window + " 125 68 click 1");

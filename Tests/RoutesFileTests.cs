@@ -73,7 +73,10 @@ public class RoutesFileTests
         App.AnswerFile(kml, 2);
         App.Until(() => File.Exists(kml) && File.ReadAllText(kml).Contains("</kml>"));
         System.Xml.Linq.XDocument.Load(kml);
-        Assert.Contains("0.000000,0.000000,0 -3.1525,-45.305", File.ReadAllText(kml));
+        // The points follow the route's rows, whose order depends on where the pointer lies at the drop.
+        string text = File.ReadAllText(kml);
+        int origin = text.IndexOf("0.000000,0.000000,0"), south_west = text.IndexOf("-3.1525,-45.305");
+        Assert.True(origin >= 0 && south_west >= 0 && (origin < south_west) == before[0].StartsWith("3 "), text);
 
         App.Ui(() => { Routes(routes)[0].Rows.Clear(); Routes(routes)[1].Rows.Clear(); });
         App.Post(routes, () => App.CallOn(routes, "Route_open_file_Click", null, EventArgs.Empty));

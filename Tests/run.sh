@@ -11,7 +11,8 @@ fi
 dotnet build Tests/Tests.csproj -v q -nologo || exit 1
 bash stubs/device.sh build || exit 1
 if [ -z "${DISPLAY:-}" ]; then
-    Xvfb :97 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+    # -noreset: a server that resets when its last client leaves refuses a program starting then.
+    Xvfb :97 -screen 0 1280x1024x24 -noreset >/dev/null 2>&1 &
     trap "kill $! 2>/dev/null" EXIT
     export DISPLAY=:97
     sleep 2
@@ -27,7 +28,8 @@ runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.conso
 passed=0; failed=0
 for class in $(grep -ho "^public class [A-Za-z]*Tests" Tests/*.cs | cut -d' ' -f3); do
     home=$(mktemp -d)
-    out=$(HOME=$home MONO_IOMAP=all LD_PRELOAD=$PWD/stubs/bin/modemlines.so mono "$runner" Tests/bin/Debug/net48/Tests.dll -class "$class" -noappdomain -noshadow -parallel none 2>"$home/stderr")
+    # timeout: after a failure that leaves a window open, Mono can wait on the window's thread at exit.
+    out=$(HOME=$home MONO_IOMAP=all LD_PRELOAD=$PWD/stubs/bin/modemlines.so timeout 600 mono "$runner" Tests/bin/Debug/net48/Tests.dll -class "$class" -noappdomain -noshadow -parallel none 2>"$home/stderr")
     echo "$out" | grep -v -x -e "/dev/tty.*" -e IOException -e "Com port close" -e "Send pairing"
     echo "$out" | grep -q "Failed: 0," || cat "$home/stderr"
     total=$(echo "$out" | grep -o "Total: [0-9]*" | tail -1 | cut -d' ' -f2)
