@@ -17,21 +17,29 @@ public class CloseTests
         start.EnvironmentVariables["HOME"] = home;
         start.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(home, "data");
         Process program = Process.Start(start);
-        string window = "";
-        App.Until(() => (window = App.Run("xdotool", "search --onlyvisible --name \"Wireless Manager\"").Trim()) != "", 30000);
-        window = window.Split('\n').Last();
-        Thread.Sleep(2000);
-        App.Run("xdotool", "mousemove --window " + window + " 125 68 click 1");
-        Thread.Sleep(500);
-        App.Run("xdotool", "mousemove --window " + window + " 440 140 click 1");
-        Thread.Sleep(500);
-        App.Run("xdotool", "key Down");
-        Thread.Sleep(300);
-        App.Run("xdotool", "key Return");
-        Thread.Sleep(500);
-        App.CloseWindow(window);
-        Assert.True(program.WaitForExit(10000));
-        Assert.Equal(0, program.ExitCode);
+        try
+        {
+            string window = "";
+            App.Until(() => (window = App.Run("xdotool", "search --onlyvisible --name \"Wireless Manager\"").Trim()) != "", 30000);
+            window = window.Split('\n').Last();
+            Thread.Sleep(2000);
+            App.Run("xdotool", "mousemove --window " + window + " 125 68 click 1");
+            Thread.Sleep(500);
+            App.Run("xdotool", "mousemove --window " + window + " 440 140 click 1");
+            Thread.Sleep(500);
+            App.Run("xdotool", "key Down");
+            Thread.Sleep(300);
+            App.Run("xdotool", "key Return");
+            Thread.Sleep(500);
+            App.CloseWindow(window);
+            Assert.True(program.WaitForExit(10000));
+            Assert.Equal(0, program.ExitCode);
+        }
+        finally
+        {
+            // A program left running would hold the runner's output open.
+            if (!program.HasExited) program.Kill();
+        }
         string config = File.ReadAllText(Directory.GetFiles(home, "user.config", SearchOption.AllDirectories).Single());
         Assert.Contains("<value>+0h30</value>", config);
     }
