@@ -105,6 +105,13 @@ public static class App
         }
     }
 
+    /// <summary>Opens the routes window with Main's Routes button and returns it.</summary>
+    public static Form OpenRoutes()
+    {
+        Post("Routes_Button_click", null, EventArgs.Empty);
+        return Dialog(f => f is Routes_screen);
+    }
+
     /// <summary>Waits for an open window other than Main that matches, on the window's thread.</summary>
     public static Form Dialog(Func<Form, bool> match, int ms = 10000)
     {

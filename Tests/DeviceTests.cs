@@ -215,8 +215,7 @@ public class RoutesDeviceTests
             ((Waypoint)list[12]).Wp_Name = "CCC";
         });
         App.Click("Button_SaveWPtodevice");
-        App.Post("Routes_Button_click", null, EventArgs.Empty);
-        Form routes = App.Dialog(f => f is Routes_screen);
+        Form routes = App.OpenRoutes();
         DataGridView[] rtes = App.Get<DataGridView[]>(routes, "rtes");
         App.Ui(() =>
         {

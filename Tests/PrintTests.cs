@@ -32,7 +32,8 @@ public class PrintTests
         App.Until(() => (pdf = Directory.GetFiles(output).Except(before).FirstOrDefault(f => f.EndsWith(".pdf"))) != null, 60000);
         System.Threading.Thread.Sleep(1000);
         string text = App.Run("pdftotext", "-layout \"" + pdf + "\" -");
-        Assert.Contains("1 PRN W123°45.678' S12°34.567'", string.Join(" ", text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)));
-        Assert.Contains("99 E000°00.000' N00°00.000'", string.Join(" ", text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)));
+        text = string.Join(" ", text.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries));
+        Assert.Contains("1 PRN W123°45.678' S12°34.567'", text);
+        Assert.Contains("99 E000°00.000' N00°00.000'", text);
     }
 }

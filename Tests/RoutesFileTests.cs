@@ -11,12 +11,6 @@ public class RoutesFileTests
 {
     static readonly string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "rte-" + Guid.NewGuid())).FullName;
 
-    static Form Open()
-    {
-        App.Post("Routes_Button_click", null, EventArgs.Empty);
-        return App.Dialog(f => f is Routes_screen);
-    }
-
     static DataGridView[] Routes(Form routes) { return App.Get<DataGridView[]>(routes, "rtes"); }
 
     static string[] Rows(DataGridView route) { return route.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray(); }
@@ -38,7 +32,7 @@ public class RoutesFileTests
             ((Waypoint)list[7]).Wp_Latitude = "S45°30.500'";
             ((Waypoint)list[7]).Wp_Longitude = "W003°15.250'";
         });
-        Form routes = Open();
+        Form routes = App.OpenRoutes();
         App.Ui(() =>
         {
             App.CallOn(routes, "Button_Add_Route", null, EventArgs.Empty);
@@ -54,7 +48,7 @@ public class RoutesFileTests
         });
         App.Until(() => !Main.Routes_screen_is_displayed);
 
-        routes = Open();
+        routes = App.OpenRoutes();
         App.Ui(() =>
         {
             Assert.Equal(new[] { "3 - AAA", "7 - BBB" }, Rows(Routes(routes)[0]).OrderBy(r => r).ToArray());

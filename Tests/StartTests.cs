@@ -52,8 +52,7 @@ public class StartTests
     [Fact]
     public void RoutesWindowAndDialogsBuildWithTheirResources()
     {
-        App.Post("Routes_Button_click", null, EventArgs.Empty);
-        Form routes = App.Dialog(f => f is Routes_screen);
+        Form routes = App.OpenRoutes();
         App.Ui(() => routes.Close());
         App.Until(() => !Main.Routes_screen_is_displayed);
         App.Ui(() =>
@@ -71,15 +70,14 @@ public class StartTests
         {
             App.Click(handler);
         }
-        App.Post("Routes_Button_click", null, EventArgs.Empty);
-        Form routes = App.Dialog(f => f is Routes_screen);
+        Form routes = App.OpenRoutes();
         foreach (string handler in new[] { "read_route_from_device_Click", "Save_route_on_device_Click", "Route_read_WP_Click" })
         {
             Assert.True(App.Post(routes, () => App.CallOn(routes, handler, null, EventArgs.Empty)).WaitOne(5000), handler);
         }
         App.Ui(() =>
         {
-            Assert.Single(Application.OpenForms.Cast<Form>().Where(f => f != App.Main));
+            Assert.Single(Application.OpenForms.Cast<Form>(), f => f != App.Main);
             routes.Close();
             Assert.False(App.Get<ProgressBar>("progressBarWP").Visible);
             Assert.Equal("E000°00.000'", ((Waypoint)App.Get<BindingSource>("WPBindingSource")[0]).Wp_Longitude);
