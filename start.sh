@@ -16,6 +16,6 @@ if [ -z "${DISPLAY:-}" ]; then
     sleep 2
 fi
 bash stubs/device.sh "$@" &
-trap "kill $! 2>/dev/null; pkill -f 'link=/dev/ttyUSB0' 2>/dev/null" EXIT
+trap "kill $! 2>/dev/null" EXIT
 sleep 1
 LD_PRELOAD=$PWD/stubs/bin/modemlines.so MONO_IOMAP=all mono 002_WindowsFormsApplication1/bin/Debug/net48/WindowsFormsApplication1.exe

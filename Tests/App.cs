@@ -167,11 +167,15 @@ public static class App
 
     static Process device;
 
-    /// <summary>Starts the stand-in of the dongle and the instrument (stubs/device.sh) with these options.</summary>
+    /// <summary>
+    /// Starts the stand-in of the dongle and the instrument (stubs/device.sh) with these options,
+    /// and writes its process id to $HOME/device.pid, where Tests/run.sh ends it after the class.
+    /// </summary>
     public static void StartDevice(string options)
     {
         string root = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(App).Assembly.Location), "../../../.."));
         device = Process.Start(new ProcessStartInfo("bash", root + "/stubs/device.sh " + options) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true });
+        System.IO.File.WriteAllText(Environment.GetEnvironmentVariable("HOME") + "/device.pid", device.Id.ToString());
         Until(() => System.IO.File.Exists("/dev/ttyUSB0"));
     }
 

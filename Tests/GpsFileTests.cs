@@ -56,11 +56,16 @@ public class GpsFileTests
         Choose("distancecomboBox", "Meters");
         Assert.Contains(" Km", Listing());
 
-        string saved = Path.Combine(folder, "saved.gps");
+        string saved = Path.Combine(folder, "saved.gps"), again = Path.Combine(folder, "again.gps");
         string before = Listing();
-        App.Post("buttongpssavetofile", null, EventArgs.Empty);
-        App.AnswerFile(saved);
-        App.Until(() => File.Exists(saved) && new FileInfo(saved).Length > 0);
+        foreach (string path in new[] { saved, again })
+        {
+            var done = App.Post("buttongpssavetofile", null, EventArgs.Empty);
+            App.AnswerFile(path);
+            Assert.True(done.WaitOne(20000));
+        }
+        // A save leaves the loaded times as they were, so a second one writes the same file.
+        Assert.Equal(File.ReadAllText(saved), File.ReadAllText(again));
         App.Ui(() => App.Get<TextBox>("textBoxGPS").Clear());
         App.Post("buttonGPSopenfile", null, EventArgs.Empty);
         App.AnswerFile(saved);

@@ -41,9 +41,12 @@ public class RoutesFileTests
             App.CallOn(routes, "click_gridroute", Routes(routes)[1], EventArgs.Empty);
             App.CallOn(routes, "Button_Route_Delete", null, EventArgs.Empty);
             Assert.Equal(2, Routes(routes).Count(r => r != null));
+            App.CallOn(routes, "click_gridroute", Routes(routes)[0], EventArgs.Empty);
             Drop(routes, Routes(routes)[0], "1234563 - AAA");
             Drop(routes, Routes(routes)[0], "1234567 - BBB");
             Drop(routes, Routes(routes)[1], "1234567 - BBB");
+            // The selected route paints its dropped rows in its own style.
+            Routes(routes)[0].DrawToBitmap(new System.Drawing.Bitmap(120, 200), new System.Drawing.Rectangle(0, 0, 120, 200));
             routes.Close();
         });
         App.Until(() => !Main.Routes_screen_is_displayed);
@@ -81,6 +84,9 @@ public class RoutesFileTests
         {
             Assert.Equal(before, Rows(Routes(routes)[0]));
             Assert.Equal(new[] { "7 - BBB" }, Rows(Routes(routes)[1]));
+            // An .rte holds only the routes: the waypoint list stays as it was.
+            BindingSource list = App.Get<BindingSource>("WPBindingSource");
+            Assert.Equal(new[] { "AAA", "BBB" }, new[] { 3, 7 }.Select(i => ((Waypoint)list[i]).Wp_Name).ToArray());
             routes.Close();
         });
     }

@@ -59,6 +59,8 @@ public class RulesTests
         Assert.Equal(-3.254167f, Main.GPXConvertStringLongitudetoDoubleDegDecimal("W003°15.250'").Value, 5);
         Assert.Equal("N45°30.000'", App.Ui(() => (string)App.Call("GPXConvertdegdecimaltolatitudeMinDecimal", 45500000)));
         Assert.Equal("W3°15.250'", App.Ui(() => (string)App.Call("GPXConvertdegdecimaltolongitudeMinDecimal", -3254167)));
+        Assert.Equal("N46°0.000'", App.Ui(() => (string)App.Call("GPXConvertdegdecimaltolatitudeMinDecimal", 45999999)));
+        Assert.Equal("W7°0.000'", App.Ui(() => (string)App.Call("GPXConvertdegdecimaltolongitudeMinDecimal", -6999999)));
         Assert.Null(App.Ui(() => (string)App.Call("GPXConvertdegdecimaltolatitudeMinDecimal", 90000001)));
     }
 

@@ -51,8 +51,10 @@ public class WaypointFileTests
         Position(100 - 1, "K99", "S45°30.500'", "W003°15.250'");
         Assert.Equal(100, App.Ui(() => List().Count));
 
-        Open("a.wp", "Adrena waypoints\n4530.500 S 00315.250 W ADR\n3351.540 N 15112.450 E SYD\n", 4);
-        Position(0, "ADR", "S45°30.500'", "W003°15.250'");
+        // 4530.000 reaches the formatter as 45.499999°, whose last digit carries into the minutes.
+        Open("a.wp", "Adrena waypoints\n4530.000 S 00630.500 W ADR\n3351.540 N 15112.450 E SYD\n", 4);
+        Assert.Equal("S45°30.000'", Row(0).Wp_Latitude);
+        Position(0, "ADR", "S45°30.000'", "W006°30.500'");
         Position(1, "SYD", "N33°51.540'", "E151°12.450'");
         Assert.Equal(100, App.Ui(() => List().Count));
     }

@@ -36,7 +36,8 @@ for class in $(grep -ho "^public class [A-Za-z]*Tests" Tests/*.cs | cut -d' ' -f
     bad=$(echo "$out" | grep -o "Failed: [0-9]*" | tail -1 | cut -d' ' -f2)
     if [ -z "$total" ]; then total=1; bad=1; echo "$class: the runner ended without a summary"; fi
     passed=$((passed + total - bad)); failed=$((failed + bad))
-    pkill -f "link=/dev/ttyUSB0"
+    # A stand-in that the class left running ends by the process id it wrote (App.StartDevice).
+    [ -f "$home/device.pid" ] && kill "$(cat "$home/device.pid")" 2>/dev/null
     rm -rf "$home"
 done
 echo "$passed passed, $failed failed"

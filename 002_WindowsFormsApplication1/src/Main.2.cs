@@ -545,8 +545,9 @@ namespace WindowsFormsApplication1
                         foreach (Navigation navigation in Navigations)
                         {
                             // This table is the inverse of the load table. It turns display time
-                            // back into device time. It writes into the shared Navigation objects,
-                            // so after a save Navigations holds the shifted time.
+                            // back into device time for the file; the navigation gets its display
+                            // time back once it is written.
+                            DateTime display_time = navigation.Date_time;
                             if (param_user.timezone == "-12h00")
                                 navigation.Date_time = navigation.Date_time.AddHours(12);
                             else if (param_user.timezone == "-11h30")
@@ -747,6 +748,7 @@ namespace WindowsFormsApplication1
 
                             file.WriteLine(to_write[index]);
                             index++;
+                            navigation.Date_time = display_time;
                         }
                     }
                     myStream.Close();

@@ -546,21 +546,27 @@ namespace WindowsFormsApplication1
             absvalue = Math.Abs(value);
 
             deg = absvalue / 1000000;
-            result += deg + "°";
             absvalue = absvalue - deg * 1000000;
             // The multiply is done in long because 999999 × 600000 overflows int. The result is
             // minutes in ten-thousandths, from 0 to 599999.
             absvalue = (int)(absvalue * 600000L / 1000000L);
-            decimal_part = absvalue / 10000;
-            absvalue = absvalue - decimal_part * 10000;
             min = absvalue / CCxxx0_CHANNR;
             if (absvalue - CCxxx0_CHANNR * min > 5)
             {
                 absvalue++;
             }
+            // A last digit of 9 carries into the minutes, and from 59.9999 into the degrees.
+            if (absvalue == 600000)
+            {
+                deg++;
+                absvalue = 0;
+            }
+            result += deg + "°";
+            decimal_part = absvalue / 10000;
+            absvalue = absvalue - decimal_part * 10000;
             string temp_string = absvalue.ToString();
             // Pads the ten-thousandths remainder to 4 digits and then keeps the first 3, so the
-            // last digit is cut, not rounded.
+            // last digit is cut.
             while (temp_string.Length < 4)
             {
                 temp_string = temp_string.Insert(0, "0");
@@ -600,16 +606,21 @@ namespace WindowsFormsApplication1
             }
             absvalue = Math.Abs(value);
             deg = absvalue / 1000000;
-            result += deg + "°";
             absvalue = absvalue - deg * 1000000;
             absvalue = (int)(absvalue * 600000L / 1000000L);
-            decimal_part = absvalue / 10000;
-            absvalue = absvalue - decimal_part * 10000;
             min = absvalue / CCxxx0_CHANNR;
             if (absvalue - CCxxx0_CHANNR * min > 5)
             {
                 absvalue++;
             }
+            if (absvalue == 600000)
+            {
+                deg++;
+                absvalue = 0;
+            }
+            result += deg + "°";
+            decimal_part = absvalue / 10000;
+            absvalue = absvalue - decimal_part * 10000;
             string temp_string = absvalue.ToString();
             while (temp_string.Length < 4)
             {

@@ -820,6 +820,7 @@ namespace WindowsFormsApplication1
                 dataGridViewCellStyle.SelectionBackColor = System.Drawing.Color.Azure;
                 dataGridViewCellStyle.SelectionForeColor = System.Drawing.SystemColors.ControlText;
                 dataGridViewCellStyle.WrapMode = System.Windows.Forms.DataGridViewTriState.False;
+                dataGridViewCellStyle.Font = rtes[i].Font;
                 rtes[i].DefaultCellStyle = dataGridViewCellStyle;
             }
             rtes[sender_number].BackgroundColor = System.Drawing.Color.LightPink;
@@ -830,6 +831,7 @@ namespace WindowsFormsApplication1
             dataGridViewCellStyle.SelectionBackColor = System.Drawing.Color.LightPink;
             dataGridViewCellStyle.SelectionForeColor = System.Drawing.SystemColors.ControlText;
             dataGridViewCellStyle.WrapMode = System.Windows.Forms.DataGridViewTriState.False;
+            dataGridViewCellStyle.Font = rtes[sender_number].Font;
             rtes[sender_number].DefaultCellStyle = dataGridViewCellStyle;
 
             splitContainer1.Panel2.Refresh();            
@@ -1364,7 +1366,6 @@ namespace WindowsFormsApplication1
                                 num_of_routes++;
 
                             }
-                        }
                     exit_waypoint:
 
                         // complete Wp list with flushed wp 
@@ -1382,6 +1383,7 @@ namespace WindowsFormsApplication1
                         for(int n=0;n<100;n++)
                         {
                             WP_bind.Add(wp2[n]);
+                        }
                         }
 
 

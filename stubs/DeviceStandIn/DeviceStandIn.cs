@@ -1,4 +1,4 @@
-// Stand-in for the USB radio dongle and the NS360 Pocket V2 instrument behind it, hardware this
+// Stand-in for the USB dongle and the sailing instrument behind it, hardware this
 // machine lacks. It answers the serial link as ../shared/device-protocol.md sets it out, on its
 // standard input and output, which socat joins to a pseudo-terminal linked as /dev/ttyUSB0.
 // The instrument keeps one memory image that writes and reads share.
