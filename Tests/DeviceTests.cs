@@ -78,10 +78,22 @@ public class DeviceTests
         }
 
         App.StopDevice();
+        // A write that the device never acknowledges ends after its retries, with the program's message.
+        var erase = App.Post("Button_Erase_Route", null, EventArgs.Empty);
+        App.Answer("Yes");
+        Assert.Contains("Communication error", App.Answer("OK", 60000));
+        Assert.True(erase.WaitOne(10000));
+        // The link's threads reach the window only through its own thread, as it drops and comes up
+        // again (the forms closed so far are finalized first, since a finalizer runs on a thread of its own).
+        GC.Collect();
+        GC.WaitForPendingFinalizers();
+        Control.CheckForIllegalCrossThreadCalls = true;
         App.Until(() => App.Ui(() => App.Get<Label>("labelUSB_connectivity").Text) == "Disconnected", 20000);
         App.StartDevice("--offset 5 --rssi 20");
         App.Until(() => App.Ui(() => App.Get<Label>("labelUSB_connectivity").Text) == "Connected", 30000);
         Connected();
+        Thread.Sleep(2000);
+        Control.CheckForIllegalCrossThreadCalls = false;
     }
 
     [Fact]
@@ -114,7 +126,10 @@ public class DeviceTests
     public void WaypointRecordIsPackedAsTwoLittleEndianInt32AndTheName()
     {
         Row(0, "XYZ", "S45°30.500'", "W003°15.250'");
+        // A list with a row deleted saves the rows it has.
+        App.Ui(() => App.Get<BindingSource>("WPBindingSource").RemoveAt(99));
         App.Click("Button_SaveWPtodevice");
+        App.Ui(() => App.Get<BindingSource>("WPBindingSource").Add(new Waypoint { Wp_number = 99 }));
         byte[] record = App.Ui(() => (byte[])App.Call("Send_Read_Memory_Adress", 0x1000, 12, 500));
         Assert.InRange(BitConverter.ToInt32(record, 0), -453050010, -453049990);
         Assert.InRange(BitConverter.ToInt32(record, 4), -31525010, -31524990);

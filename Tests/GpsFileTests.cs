@@ -43,7 +43,7 @@ public class GpsFileTests
         Assert.Contains("10:00:02   --    Position  45°30'39.60''N  3°15'39.60''W", listing);
         Assert.Contains("Alt:13 Meters", listing);
         Assert.Contains("Magnetic track :93°  Speed:6.5 Kts  Roll:-4°  Pitch:1°", listing);
-        Assert.Contains("33°51'36.0''S  151°12'36.0''E", listing);
+        Assert.Contains("33°51'36.00''S  151°12'36.00''E", listing);
 
         Choose("timezonecomboBox", "+2h00");
         Assert.Contains("12:00:02   --    Position", Listing());
@@ -113,10 +113,11 @@ public class GpsFileTests
 
         string[] nmea = Export("button_vsail", d => { });
         Assert.StartsWith("$PNOVA,1,-33.86,151.21,180,12.1,10,15,6,2026,23,59,58*", File.ReadAllLines(nmea[1])[0]);
+        // The checksum covers the sentence between '$' and '*', after the replay time if any.
         foreach (string line in replay.Skip(5).Concat(File.ReadAllLines(nmea[0])))
         {
-            int star = line.IndexOf('*');
-            int sum = line.Substring(1, star - 1).Aggregate(0, (x, c) => x ^ c);
+            int dollar = line.IndexOf('$'), star = line.IndexOf('*');
+            int sum = line.Substring(dollar + 1, star - dollar - 1).Aggregate(0, (x, c) => x ^ c);
             Assert.Equal(sum.ToString("X2"), line.Substring(star + 1));
         }
 

@@ -38,6 +38,14 @@ public class RoutesFileTests
             App.CallOn(routes, "Button_Add_Route", null, EventArgs.Empty);
             App.CallOn(routes, "Button_Add_Route", null, EventArgs.Empty);
             Assert.Equal(3, Routes(routes).Count(r => r != null));
+            routes.Close();
+        });
+        App.Until(() => !Main.Routes_screen_is_displayed);
+
+        routes = App.OpenRoutes();
+        App.Ui(() =>
+        {
+            Assert.Equal(3, Routes(routes).Count(r => r != null));
             App.CallOn(routes, "click_gridroute", Routes(routes)[1], EventArgs.Empty);
             App.CallOn(routes, "Button_Route_Delete", null, EventArgs.Empty);
             Assert.Equal(2, Routes(routes).Count(r => r != null));
@@ -45,6 +53,13 @@ public class RoutesFileTests
             Drop(routes, Routes(routes)[0], "1234563 - AAA");
             Drop(routes, Routes(routes)[0], "1234567 - BBB");
             Drop(routes, Routes(routes)[1], "1234567 - BBB");
+            // A file or a short text dropped from outside is ignored.
+            foreach (var data in new[] { new DataObject(DataFormats.FileDrop, new[] { folder }), new DataObject(DataFormats.Text, "123456") })
+            {
+                var outside = new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.Copy);
+                App.CallOn(routes, "DragDrop_gridroute", Routes(routes)[1], outside);
+                App.CallOn(routes, "DragDrop_Panel2", null, outside);
+            }
             // The selected route paints its dropped rows in its own style.
             Routes(routes)[0].DrawToBitmap(new System.Drawing.Bitmap(120, 200), new System.Drawing.Rectangle(0, 0, 120, 200));
             routes.Close();
@@ -54,6 +69,8 @@ public class RoutesFileTests
         routes = App.OpenRoutes();
         App.Ui(() =>
         {
+            // The route deleted before closing does not come back.
+            Assert.Equal(2, Routes(routes).Count(r => r != null));
             Assert.Equal(new[] { "3 - AAA", "7 - BBB" }, Rows(Routes(routes)[0]).OrderBy(r => r).ToArray());
             Assert.Equal(new[] { "7 - BBB" }, Rows(Routes(routes)[1]));
         });
@@ -87,6 +104,32 @@ public class RoutesFileTests
             // An .rte holds only the routes: the waypoint list stays as it was.
             BindingSource list = App.Get<BindingSource>("WPBindingSource");
             Assert.Equal(new[] { "AAA", "BBB" }, new[] { 3, 7 }.Select(i => ((Waypoint)list[i]).Wp_Name).ToArray());
+        });
+
+        // A .kml with no placemark changes nothing once its message is shown.
+        string empty = Path.Combine(folder, "empty.kml");
+        File.WriteAllText(empty, "<kml><Document></Document></kml>\n");
+        var open = App.Post(routes, () => App.CallOn(routes, "Route_open_file_Click", null, EventArgs.Empty));
+        App.AnswerFile(empty, 2);
+        App.Answer("Yes");
+        App.Answer("OK");
+        Assert.True(open.WaitOne(10000));
+        App.Ui(() =>
+        {
+            Assert.Equal(new[] { "7 - BBB" }, Rows(Routes(routes)[1]));
+            Assert.Equal("BBB", ((Waypoint)App.Get<BindingSource>("WPBindingSource")[7]).Wp_Name);
+        });
+
+        // The saved .kml opens to routes of new waypoints, each at its point, west and south kept.
+        App.Post(routes, () => App.CallOn(routes, "Route_open_file_Click", null, EventArgs.Empty));
+        App.AnswerFile(kml, 2);
+        App.Answer("Yes");
+        App.Until(() => App.Ui(() => ((Waypoint)App.Get<BindingSource>("WPBindingSource")[2]).Wp_Name == "W2"));
+        App.Ui(() =>
+        {
+            Waypoint wp = (Waypoint)App.Get<BindingSource>("WPBindingSource")[2];
+            Assert.Equal(new[] { "S45°30.5'", "W3°15.25'" }, new[] { wp.Wp_Latitude, wp.Wp_Longitude });
+            Assert.Equal(new[] { "2 - W2" }, Rows(Routes(routes)[1]));
             routes.Close();
         });
     }

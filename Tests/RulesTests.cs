@@ -71,7 +71,8 @@ public class RulesTests
         File.WriteAllText(path,
             "*********          Navigation  1   --   Lundi  15/06/2026          *********\n" +
             "08:30:10   45°30'0.0''N  3°15'36.0''O   Altitude:328.1 Feet   Cap GPS (COG):45°     Cap magnétique:47°     Vitesse:7.5 Nds     Gite:-12.7°     Tangage:3°     Dist:0 Nm\n" +
-            "08:31:00   45°30'0.0''S  3°15'36.0''W   Altitude:20 Mètres   Cap GPS (COG):46°     Cap magnétique:48°     Vitesse:7.6 Nds     Gite:1°     Tangage:4°     Dist:0 Nm\n\n");
+            "08:31:00   45°30'0.0''S  3°15'36.0''W   Altitude:20 Mètres   Cap GPS (COG):46°     Cap magnétique:48°     Vitesse:7.6 Nds     Gite:1°     Tangage:4°     Dist:0 Nm\n" +
+            "08:31:50   0°30'0.0''S  0°15'36.0''W   Altitude:5 Meters   GPS Heading (COG):10°     Magnetic track:7°     Speed:1.0 Kts     Roll:0°     Pitch:0°     Dist:0 Nm\n\n");
         App.Post("buttonGPSopenfile", null, EventArgs.Empty);
         App.AnswerFile(path);
         App.Until(() => App.Ui(() => App.Get<List<Navigation>>("Navigations").Count == 1));
@@ -84,5 +85,28 @@ public class RulesTests
         Assert.Equal(-45500000, nav.GPS_Points[1].latitude);
         Assert.Equal(-3260000, nav.GPS_Points[1].longitude);
         Assert.Equal(20, nav.GPS_Points[1].altitude);
+        // Under one degree the hemisphere still gives the sign; an English heading may follow its key directly.
+        Assert.Equal(new object[] { -500000, -260000, (ushort)7 }, new object[] { nav.GPS_Points[2].latitude, nav.GPS_Points[2].longitude, nav.GPS_Points[2].track_HDG });
+        // The distance run is the sum of the legs: 91 degrees of latitude are 5460 nautical miles.
+        App.Until(() => Listing().Contains("08:31:00"));
+        string[] lines = Listing().Split('\n');
+        Assert.EndsWith("Dist:5460 Nm", lines[Array.FindIndex(lines, l => l.StartsWith("08:31:00")) + 1].TrimEnd());
+    }
+
+    static string Listing() { return App.Ui(() => App.Get<TextBox>("textBoxGPS").Text); }
+
+    [Fact]
+    public void WaypointListXmlThatDoesNotParseLeavesTheListAsItWas()
+    {
+        var list = new Lorvatra.Types.Waypoints { new Lorvatra.Types.Waypoint { Wp_Name = "AAA" }, new Lorvatra.Types.Waypoint { Wp_Name = "BBB" } };
+        string xml = list.Xml;
+        foreach (string bad in new[] { "<ArrayOfWaypoint><Waypoint>", "<Other />" })
+        {
+            list.Xml = bad;
+            Assert.Equal(new[] { "AAA", "BBB" }, list.Select(w => w.Wp_Name).ToArray());
+        }
+        var copy = new Lorvatra.Types.Waypoints { new Lorvatra.Types.Waypoint() };
+        copy.Xml = xml;
+        Assert.Equal(new[] { "AAA", "BBB" }, copy.Select(w => w.Wp_Name).ToArray());
     }
 }

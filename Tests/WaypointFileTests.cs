@@ -46,8 +46,10 @@ public class WaypointFileTests
         Assert.Equal(100, App.Ui(() => List().Count));
 
         string kml = "<kml><Folder>\n" + string.Concat(Enumerable.Range(0, 101).Select(i =>
-            "<Placemark><name>K" + i + "</name><Point><coordinates>-3.254167,-45.508333,0</coordinates></Point></Placemark>\n")) + "</Folder></kml>\n";
+            "<Placemark><name>K" + i + "</name><Point><coordinates>-3.254167,-45.508333" + (i == 0 ? "" : ",0") + "</coordinates></Point></Placemark>\n")) + "</Folder></kml>\n";
         Open("a.kml", kml, 3);
+        // The first placemark's coordinates have no altitude.
+        Position(0, "K0", "S45°30.500'", "W003°15.250'");
         Position(100 - 1, "K99", "S45°30.500'", "W003°15.250'");
         Assert.Equal(100, App.Ui(() => List().Count));
 

@@ -59,11 +59,11 @@ namespace Lorvatra.Types
 
                     using (XmlReader rdr = XmlReader.Create(new StringReader(value)))
                     {
-                        // The list is cleared before parsing, so invalid XML leaves it empty and
-                        // raises no change.
-                        Clear();
+                        // The list is cleared only once the XML has parsed, so invalid XML
+                        // leaves it as it was.
                         XmlSerializer ser = new XmlSerializer(this.GetType());
                         Waypoints wps = ser.Deserialize(rdr) as Waypoints;
+                        Clear();
                         AddRange(wps);
                         //notify in case we're data bound
                         OnPropertyChanged("Xml");

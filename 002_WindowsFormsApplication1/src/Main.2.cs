@@ -263,9 +263,10 @@ namespace WindowsFormsApplication1
                                         }
                                         float latitude_deci_min_tmp2 = Convert.ToSingle(buf);
                                         // The hemisphere letter sits two characters after that
-                                        // apostrophe. Only the degrees carry the sign at this
-                                        // point.
-                                        if (points_received[index][K + 2] == 'S')
+                                        // apostrophe. It is kept apart from the degrees, since 0
+                                        // degrees cannot carry a sign.
+                                        bool south = points_received[index][K + 2] == 'S';
+                                        if (south)
                                             latitude_deci = -latitude_deci;
 
                                         buf = "";
@@ -295,9 +296,8 @@ namespace WindowsFormsApplication1
                                         }
                                         float longitude_deci_min_tmp2 = Convert.ToSingle(buf);
                                         // Both 'W' (English) and 'O' (French "Ouest") mean west.
-                                        if (points_received[index][K + 2] == 'W')
-                                            longitude_deci = -longitude_deci;
-                                        else if (points_received[index][K + 2] == 'O')
+                                        bool west = points_received[index][K + 2] == 'W' || points_received[index][K + 2] == 'O';
+                                        if (west)
                                             longitude_deci = -longitude_deci;
 
                                         // Degrees, minutes and seconds become millionths of a
@@ -311,7 +311,7 @@ namespace WindowsFormsApplication1
                                         // The fraction is built as a positive value and then added
                                         // to the absolute degrees, so the sign is applied once to
                                         // the whole value.
-                                        if (latitude_deci < 0)
+                                        if (south)
                                         {
                                             latitude_tmp += ((float)-latitude_deci) * 1000000f;
                                             latitude_tmp = -latitude_tmp;
@@ -323,7 +323,7 @@ namespace WindowsFormsApplication1
                                         longitude_tmp += longitude_deci_min * 10000;
                                         longitude_tmp = longitude_tmp * 100f / 60f;
 
-                                        if (longitude_deci < 0)
+                                        if (west)
                                         {
                                             longitude_tmp += ((float)-longitude_deci) * 1000000f;
                                             longitude_tmp = -longitude_tmp;
@@ -387,9 +387,9 @@ namespace WindowsFormsApplication1
                                         }
 
                                         // "tique:" matches the French "Cap magnétique:" and
-                                        // "rack:" matches the English "Magnetic track:". Both are
-                                        // 6 characters long when skipped, which for "rack:" also
-                                        // skips the following space.
+                                        // "rack:" matches the English "Magnetic track:". Each key
+                                        // is skipped by its own length, and a space before the
+                                        // value is left to the conversion.
                                         Alt_index = points_received[index].IndexOf("tique:");
                                         if (Alt_index == -1)
                                             Alt_index = points_received[index].IndexOf("rack:");
@@ -398,7 +398,7 @@ namespace WindowsFormsApplication1
                                             tmp.track_HDG = 0;
                                         else
                                         {
-                                            Alt_index += 6;
+                                            Alt_index += points_received[index][Alt_index] == 't' ? 6 : 5;
                                             buf = "";
                                             while (!((points_received[index][Alt_index] == (char)176) || (points_received[index][Alt_index] == (char)730))) //Extraire le cap magnétique
                                             {
@@ -715,7 +715,7 @@ namespace WindowsFormsApplication1
                                 }
                                 else
                                 {
-                                    to_write[index] += "Altitude:" + navigation.GPS_Points[point_n].altitude + " Meters   GPS Heading (COG):" + navigation.GPS_Points[point_n].track + "°     " + "Magnetic track: " + navigation.GPS_Points[point_n].track_HDG + "°     ";
+                                    to_write[index] += "Altitude:" + navigation.GPS_Points[point_n].altitude + " Meters   GPS Heading (COG):" + navigation.GPS_Points[point_n].track + "°     " + "Magnetic track:" + navigation.GPS_Points[point_n].track_HDG + "°     ";
                                     to_write[index] += "Speed:" + (float)navigation.GPS_Points[point_n].instant_speed / 10f + " Kts     Roll:" + navigation.GPS_Points[point_n].tilt_angle + "°     Pitch:" + navigation.GPS_Points[point_n].pitch_angle + "°     ";
                                 }
 

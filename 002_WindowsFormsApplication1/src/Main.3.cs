@@ -125,20 +125,26 @@ namespace WindowsFormsApplication1
                                 Dongle_Firmware_version = "Version ";
                                 // Three characters give the version. A leading '0' is dropped, so
                                 // "012" shows as "Version 1.2" and "123" shows as "Version 12.3".
-                                if (str[0] == '0')
+                                // As in the boot loader branch, a shorter reply is ignored.
+                                try
                                 {
-                                    Dongle_Firmware_version = Dongle_Firmware_version + (str[1]).ToString() + '.' + (str[2]).ToString();
+                                    if (str[0] == '0')
+                                    {
+                                        Dongle_Firmware_version = Dongle_Firmware_version + (str[1]).ToString() + '.' + (str[2]).ToString();
+                                    }
+                                    else
+                                    {
+                                        Dongle_Firmware_version += (str[0]).ToString();
+                                        Dongle_Firmware_version += (str[1]).ToString();
+                                        Dongle_Firmware_version += '.';
+                                        Dongle_Firmware_version += (str[2]).ToString();
+                                    }
+                                    // The fourth character holds the NMEA channel. It is offset by
+                                    // one before it is given to the combo box.
+                                    Set_NMEAcomboBox((byte)(str[3] - 1));
                                 }
-                                else
-                                {
-                                    Dongle_Firmware_version += (str[0]).ToString();
-                                    Dongle_Firmware_version += (str[1]).ToString();
-                                    Dongle_Firmware_version += '.';
-                                    Dongle_Firmware_version += (str[2]).ToString();
-                                }
-                                // The fourth character holds the NMEA channel. It is offset by one
-                                // before it is given to the combo box.
-                                Set_NMEAcomboBox((byte)(str[3] - 1));
+                                catch (Exception)
+                                { }
 
                                 Set_DevUpgrade_Label2(Dongle_Firmware_version);
                                 // The boot loader request is sent only after the firmware reply
@@ -160,7 +166,7 @@ namespace WindowsFormsApplication1
                             case GET_SOFT_DONGLE_BOOT_LOADER_VERSION:
                                 str = (string)NSCOMport_ReadExisting();
                                 Dongle_BL_version = "Version ";
-                                // Unlike the firmware branch, a reply with fewer than three
+                                // As in the firmware branch, a reply with fewer than three
                                 // characters is ignored here, and the label keeps "Version " with
                                 // nothing after it.
                                 try
@@ -204,7 +210,7 @@ namespace WindowsFormsApplication1
                                 PAIRING_RF_TUNE = true;
                                 NS_Device_Communication_State = LORVATRA_DEVICE_COMMUNICATION_STATE_MACHINE.CONNECTED;
                                 timer250ms_active = false;
-                                pictureBoxdeviceID.Image = Resources.NS360_Pro;
+                                Set_Image(pictureBoxdeviceID, Resources.NS360_Pro);
                                 Set_Picture_Box("true");
 
                                 num_datum = NSCOMport.BytesToRead;
@@ -243,11 +249,12 @@ namespace WindowsFormsApplication1
                                     num_data_message = (RX_buffer[(1)] * 256 + RX_buffer[(0)]);
                                     previous_num_data_COMport = num_datum;
                                     previous_num_data_message = num_data_message;
-                                    // On a short frame, the counts are kept and the method returns
-                                    // without discarding. The next DataReceived event continues
-                                    // the frame through the check at the top.
+                                    // On a short frame, the counts and the header are kept and the
+                                    // method returns without discarding. The next DataReceived
+                                    // event continues the frame through the check at the top.
                                     if (num_data_message != num_datum + 1)
                                     {
+                                        previous_header_received = header;
                                         return;
                                     }
                                     else
@@ -447,7 +454,7 @@ namespace WindowsFormsApplication1
                             // The baud rate goes up only after the dongle has identified itself.
                             NSCOMport.BaudRate = 57600;//To improve speed with EndPoint
                             timer250ms_active = false;
-                            pictureBoxdeviceID.Image = Resources.NS360_Pro;
+                            Set_Image(pictureBoxdeviceID, Resources.NS360_Pro);
                             Set_Picture_Box("true");
                             Get_Dongle_Firmware_version();
                         }
@@ -509,31 +516,31 @@ namespace WindowsFormsApplication1
             // fits decides the image. For example, −16 shows 2 bars and −50 shows 0.
             if (RSSI_Level > 35)
             {
-                pictureBoxRFsignal.Image = Resources.RF_5_bars;
+                Set_Image(pictureBoxRFsignal, Resources.RF_5_bars);
                 return;
             }
             if (RSSI_Level > 10)
             {
-                pictureBoxRFsignal.Image = Resources.RF_4_bars;
+                Set_Image(pictureBoxRFsignal, Resources.RF_4_bars);
                 return;
             }
             if (RSSI_Level > 5)
             {
-                pictureBoxRFsignal.Image = Resources.RF_3_bars;
+                Set_Image(pictureBoxRFsignal, Resources.RF_3_bars);
                 return;
             }
             if (RSSI_Level > (-18))
             {
-                pictureBoxRFsignal.Image = Resources.RF_2_bars;
+                Set_Image(pictureBoxRFsignal, Resources.RF_2_bars);
                 return;
             }
             if (RSSI_Level > (-45))
             {
-                pictureBoxRFsignal.Image = Resources.RF_1_bar;
+                Set_Image(pictureBoxRFsignal, Resources.RF_1_bar);
                 return;
             }
 
-            pictureBoxRFsignal.Image = Resources.RF_0_bar;
+            Set_Image(pictureBoxRFsignal, Resources.RF_0_bar);
         }
 
         void Send_Tx_FIFO_NS360RC_GetSerialNumber_Rq()
@@ -735,9 +742,9 @@ namespace WindowsFormsApplication1
             msg[6] = (byte)((num_data + FrequencySynthControl1) / 256);
             msg[7] = (byte)((num_data + FrequencySynthControl1) % 256);
             msg[8] = 127; //This is used for 'NS but then fill 360RC_CRC16 with 0, because CRC 16 call start with 0xFFFF
-            // Whenever the frame passes 256 bytes, the one-byte length slot holds a marker instead
+            // Whenever the frame reaches 256 bytes, the one-byte length slot holds a marker instead
             // of a truncated length. The full length is carried in bytes 15 and 16.
-            if ((num_data + 9) > 256)
+            if ((num_data + 9) > 255)
             {
                 msg[9] = CC2500_NS_DEVICE_ADDRESS;
             }
@@ -823,12 +830,12 @@ namespace WindowsFormsApplication1
             msg[18] = (byte)(crc16);
             bool retries_exhausted = false;
             // The outer loop sends the request again until the reply passes its CRC. The inner
-            // loop sends again on timeout. Both share one retry count, which is reset to 20 on
-            // every pass of the outer loop.
+            // loop sends again on timeout. Both share one retry count of 20, set once for the
+            // whole read.
+            Rx_Retry = 20;
             do
             {
                 COM_Port_Received_READ_MEMORY_ADRESS_FROM = false;
-                Rx_Retry = 20;
                 do
                 {
                     // When the retry count runs out, an error box is shown and the loop stops. The

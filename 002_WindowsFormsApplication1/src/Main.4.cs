@@ -223,7 +223,6 @@ namespace WindowsFormsApplication1
                     // Distance run is the sum of the legs from the first point, so the first point
                     // of each trip always shows 0.
                     if (i > 0) { distance += Compute_distance(nav.GPS_Points[i], nav.GPS_Points[i - 1]); };
-                    if (distance > 40000) distance++;
 
                     param_user.distance = distancecomboBox.SelectedItem as string;
                     // Distance is held in meters and shown in kilometres or nautical miles (1852
@@ -284,8 +283,8 @@ namespace WindowsFormsApplication1
             output = output + second + "."; ;
 
             value_bak = value_bak - (second * 100);
-            // The hundredths are written without zero padding, so 5 hundredths shows as ".5".
-            output = output + value_bak + "''";
+            // The hundredths are written with two digits, so 5 hundredths shows as ".05".
+            output = output + value_bak.ToString("00") + "''";
             // The hemisphere comes from the sign, because the digits were built from the absolute
             // value. West is "O" in French.
             if (value < 0)
@@ -327,7 +326,7 @@ namespace WindowsFormsApplication1
             output = output + second + "."; ;
 
             value_bak = value_bak - (second * 100);
-            output = output + value_bak + "''";
+            output = output + value_bak.ToString("00") + "''";
 
             if (value < 0) output += "S";
             else output += "N";

@@ -169,7 +169,7 @@ namespace WindowsFormsApplication1
                                 if(PAIRING_REQUEST_Retry >=4)
                                 {
                                     NS_Device_Communication_State=LORVATRA_DEVICE_COMMUNICATION_STATE_MACHINE.NOT_CONNECTED;
-                                    pictureBoxRFsignal.Image = WindowsFormsApplication.Properties.Resources.RF_0_bar;
+                                    Set_Image(pictureBoxRFsignal, WindowsFormsApplication.Properties.Resources.RF_0_bar);
                                     SEND_ID=false;
                                     Set_Connected_Device_ID_Label4("Disconnected");
                                     PAIRING_REQUEST_Retry = 0;
@@ -184,7 +184,7 @@ namespace WindowsFormsApplication1
                                     Set_DevUpgrade_Label2("Disconnected");
                                     Set_progressBarGPS_visible_state("false");
                                     Set_progressBarWP_visible_state("false");
-                                    button_RF_Tune.Visible=false;
+                                    Set_button_RF_Tune_Visible("false");
                                     try{NSCOMport.Dispose();}
                                     catch(Exception ex)
                                     {System.Console.WriteLine(ex.GetType().Name);}
@@ -480,9 +480,8 @@ namespace WindowsFormsApplication1
                                 wholefile.CopyTo(latitude_start_position,buffer_latitude,0,latitude_buffer_length);
 
                                 // 6 is the length of "<name>". Up to two leading spaces are
-                                // skipped, but the length was measured from the unskipped start,
-                                // so a padded name also copies a character or two past its own
-                                // text.
+                                // skipped, and the copy is shortened by as many, so that it stops
+                                // at the name's own end.
                                 int wp_name_start_position = 6 + wholefile.IndexOf("<name>",start_point);
                                 if(wp_name_start_position >=wptend) break;
                                 int wp_name_buffer_length = wholefile.IndexOf("<",wp_name_start_position) - wp_name_start_position;
@@ -498,7 +497,7 @@ namespace WindowsFormsApplication1
                                         wp_name_space=2;
                                 }
 
-                                wholefile.CopyTo(wp_name_start_position+wp_name_space,buffer_wpname,0,wp_name_buffer_length);
+                                wholefile.CopyTo(wp_name_start_position+wp_name_space,buffer_wpname,0,wp_name_buffer_length-wp_name_space);
 
 
                                 Waypoint wp = new Waypoint();
@@ -507,7 +506,7 @@ namespace WindowsFormsApplication1
                                 string wp_name="";
                                 // Only the first three characters are kept, the name length the
                                 // rest of the list uses.
-                                for(int i=0;i<buffer_wpname.Length && i <3;i++)
+                                for(int i=0;i<buffer_wpname.Length-wp_name_space && i <3;i++)
                                 {
                                     wp_name+=buffer_wpname[i].ToString();
                                 }
@@ -582,10 +581,10 @@ namespace WindowsFormsApplication1
                                 wholefile.CopyTo(coordinates_start_position,buffer_longitude,0,longitude_buffer_length);
                                 int latitude_start_position =  wholefile.IndexOf(",",coordinates_start_position) + 1;
                                 if(latitude_start_position >=wptend) break;
-                                // KML coordinates are read as longitude, then latitude, and the
-                                // latitude has to be followed by a comma (the altitude). A pair
-                                // without altitude is not matched here.
-                                int latitude_buffer_length =wholefile.IndexOf(",",latitude_start_position)-latitude_start_position;
+                                // KML coordinates are read as longitude, then latitude. The
+                                // latitude ends at the comma before the altitude, or at the
+                                // closing tag of a pair without altitude.
+                                int latitude_buffer_length =wholefile.IndexOfAny(new char[] {',', '<'},latitude_start_position)-latitude_start_position;
                                 char [] buffer_latitude = new char [latitude_buffer_length];
 
                                 wholefile.CopyTo(latitude_start_position,buffer_latitude,0,latitude_buffer_length);
@@ -631,9 +630,8 @@ namespace WindowsFormsApplication1
                             Int16 wpcpt =0;
 
                             // The first line is a header and is skipped. A file with no lines
-                            // returns before the list is padded to 100.
+                            // is padded to 100 below like any other.
                             line = sr.ReadLine();
-                            if(line==null) return;
 
                             while((line = sr.ReadLine())!=null)
 
@@ -748,6 +746,7 @@ namespace WindowsFormsApplication1
                 }
                 catch (Exception ex)
                 {
+                    if(myStream!=null) myStream.Close();
                     MessageBox.Show("Error: Could not read file from disk. Original error: " + ex.Message);
                 }
             }
@@ -809,6 +808,7 @@ namespace WindowsFormsApplication1
             if(longitude==null)
             {
                 (WPBindingSource.Current as Waypoint).Wp_Longitude = Previous_WP_Long;
+                if(latitude==null) (WPBindingSource.Current as Waypoint).Wp_Latitude = Previous_WP_Lat;
                 return;
             }
             if(latitude==null)

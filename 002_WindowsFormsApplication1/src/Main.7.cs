@@ -115,6 +115,7 @@ namespace WindowsFormsApplication1
         private delegate void SetTextCallbackBoxAntenna(string text);
         private delegate void set_NMEABOX_Status_Call_Back(bool j);
         private delegate void set_NMEABOX_index_Call_Back(byte j);
+        private delegate void SetImageCallback(PictureBox box, System.Drawing.Image image);
 
         /// <summary>
         /// Waits while the window keeps handling its messages, like the Wait_For_* loops.
@@ -182,6 +183,12 @@ namespace WindowsFormsApplication1
         {
             if (InvokeRequired) Invoke(new set_NMEABOX_index_Call_Back(Set_NMEAcomboBox), new object[] { j });
             else if (j < comboBoxNMEA.Items.Count) comboBoxNMEA.SelectedIndex = j;
+        }
+
+        private void Set_Image(PictureBox box, System.Drawing.Image image)
+        {
+            if (InvokeRequired) Invoke(new SetImageCallback(Set_Image), new object[] { box, image });
+            else box.Image = image;
         }
 
         /// <summary>

@@ -734,7 +734,7 @@ namespace WindowsFormsApplication1
                 progressBarWP.Value = 0;
                 progressBarWP.Visible = true;
 
-                for (x = 0; x < 100; x++)
+                for (x = 0; x < Number_Of_WP && x < 100; x++)
                 {
                     double? lon;
                     double? lat;
@@ -857,12 +857,13 @@ namespace WindowsFormsApplication1
                 for (int i = 8; i < 1200; i += FrequencySynthControl0) temp[i] = 78;//"N"
                 for (int i = 9; i < 1200; i += FrequencySynthControl0) temp[i] = 101;//"e"
                 for (int i = 10; i < 1200; i += FrequencySynthControl0) temp[i] = 119;//"w"
+                Main.Rx_Retry = 6;
                 do
                 {
                     NSCOMport_DiscardInBuffer();
                     NSCOMport_DiscardOutBuffer();
                     Send_Write_Memory_Adress(EEPROM_WRITE_WP_START_ADDR, temp, 1200);
-                } while ((Wait_For_COM_PORT_RX_WRITE_MEMORY_ADRESS_FROM(1000 * 5) == false));
+                } while ((Check_Retry_Counter() == false) && (Wait_For_COM_PORT_RX_WRITE_MEMORY_ADRESS_FROM(1000 * 5) == false));
                 NSCOMport_DiscardInBuffer();
                 NSCOMport_DiscardOutBuffer();
                 progressBarWP.Value = 100;

@@ -384,10 +384,9 @@ namespace WindowsFormsApplication1
                                            tr_compensed.Hour + "," + tr_compensed.Minute + "," + tr_compensed.Second;
 
                             byte CheckSum = 0;
-                            // The checksum covers every character after the first one on the line.
-                            // Here the first character is the leading digit of the replay time, so
-                            // the rest of the time stamp and the '$' are included.
-                            for (int x = 1; x < talker.Length; x++)  // Skip the first character
+                            // The checksum covers the sentence after its '$', so the replay time
+                            // in front of it is left out.
+                            for (int x = talker.IndexOf('$') + 1; x < talker.Length; x++)  // Skip the time and the '$'
                             {
                                 // XOR of the character codes. Casting to byte keeps only the low 8
                                 // bits of each char, so the result is always one byte.
@@ -745,9 +744,9 @@ namespace WindowsFormsApplication1
                         outputFile.WriteLine(GPS_GPX_template[8]);
                         outputFile.WriteLine(GPS_GPX_template[9]);
 
-                        // The file's time element records when the export ran, taken from the
-                        // local clock. It is not the session's start time.
-                        DateTime DateTimeNow = System.DateTime.Now;
+                        // The file's time element records when the export ran, in UTC as its 'Z'
+                        // says. It is not the session's start time.
+                        DateTime DateTimeNow = System.DateTime.UtcNow;
                         string temp = " <time>" + DateTimeNow.Year + "-";
                         // Each part is zero-padded by hand to two digits, so 9 becomes "09" and
                         // the time reads as a fixed-width timestamp.

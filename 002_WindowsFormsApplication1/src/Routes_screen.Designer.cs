@@ -667,9 +667,9 @@ namespace WindowsFormsApplication1
 
         private void DragDrop_gridroute(object sender, DragEventArgs e)
         {
-            string str = e.Data.GetData(DataFormats.Text).ToString();
+            string str = e.Data.GetData(DataFormats.Text) as string;
             
-            if(str[0]!='1' || str[1]!='2' || str[2]!='3' || str[3]!='4' || str[4]!='5' || str[5]!='6')  // since the user can drop anything in the route grid from the outside, we need to make sure it is coming from one of the available datagridview
+            if(str==null || str.Length<7 || str[0]!='1' || str[1]!='2' || str[2]!='3' || str[3]!='4' || str[4]!='5' || str[5]!='6')  // since the user can drop anything in the route grid from the outside, we need to make sure it is coming from one of the available datagridview
                 return;                                                         // in use algrm is to check if it starts with 1,2,3,4,5,6
             
             // that way it's probably come from this app and wasn't dropped from the outside (for example it could be any txt line)
@@ -735,7 +735,11 @@ namespace WindowsFormsApplication1
                     rtes[destination_number].Rows.Add(new object[] { str_fromgrid });
                 else
                     rtes[destination_number].Rows.Insert(route_row_index, new object[] { str_fromgrid });
-                    
+
+                // and remove it from the source grid, one row further on if it was inserted above it
+                if (source_route_number == destination_number && route_row_index <= row_index)
+                    row_index++;
+                rtes[source_route_number].Rows.RemoveAt(row_index);
             }
         }
 
@@ -858,15 +862,14 @@ namespace WindowsFormsApplication1
         }
         private void DragDrop_Panel2(object sender, DragEventArgs e)
         {
-            string str = e.Data.GetData(DataFormats.Text).ToString();
+            string str = e.Data.GetData(DataFormats.Text) as string;
             if (str == null)
+                return;
+            if (str.Length< 12) // minimum "123456fgr%d&d" lenght is 12
                 return;
             if (str[0] != '1' || str[1] != '2' || str[2] != '3' || str[3] != '4' || str[4] != '5' || str[5] != '6') // in use algrm is to check if it starts with 1,2,3,4,5,6
                 return;
             if (str[6] != 'f' || str[7] != 'g' || str[8] != 'r')
-                return;
-
-            if (str.Length< 12) // minimum "123456fgr%d&d" lenght is 12
                 return;
             
 
@@ -911,6 +914,8 @@ namespace WindowsFormsApplication1
                 Main.rows_collection[i] = rtes[i].Rows;
                               
             }
+            for (int i = num_of_routes; i < Main.columns.Length; i++)   // deleted routes leave no slot behind
+                Main.columns[i] = null;
             for (int i = 0; i < 10000; i++)
                 Main.cells[i] = "";
             for (int j = 0; j < num_of_routes; j++)
@@ -1101,6 +1106,8 @@ namespace WindowsFormsApplication1
                     rtes[i].Columns[0].HeaderText = "Route " + (i + 1);
                     splitContainer1.Panel2.Controls.Add(rtes[i]);
                 }
+                for (int i = columns_count; i < rtes.Length; i++)  // removed grids leave no slot behind
+                    rtes[i] = null;
 
                 splitContainer1.Panel2.Refresh();
 
@@ -1219,7 +1226,10 @@ namespace WindowsFormsApplication1
                                 result = MessageBox.Show("The kml format contains only the Waypoint coordinates (no waypoint name): they will be updated automatically with the default name 'Wxx'. Continue?", "Information", buttons);
 
                             if (result == DialogResult.No)
+                            {
+                                reader.Close();
                                 return;
+                            }
 
                             string str = reader.ReadToEnd();
                             reader.Close();
@@ -1230,6 +1240,7 @@ namespace WindowsFormsApplication1
                                     MessageBox.Show("Aucune données");
                                 else
                                     MessageBox.Show("No data");
+                                return;
                             }
 
                             int waypoint_number = 0;
@@ -1270,11 +1281,14 @@ namespace WindowsFormsApplication1
                                 double latitude = 0.0f;
                                 bool decimals = false;
                                 int divide = 10;
+                                int sign = 1;   // a '-' makes the number being read negative
                                 while(i2<idx)
                                 {
                                     switch (mode)
                                     {
                                         case 0:   // get integer part (degrees) of longitude
+                                            if (str[i2] == '-')
+                                                sign = -1;
                                             if (str[i2] == '.')
                                             {
                                                 decimals = true;
@@ -1282,6 +1296,8 @@ namespace WindowsFormsApplication1
                                             }
                                             if (str[i2] == ',')
                                             {
+                                                longitude *= sign;
+                                                sign = 1;
                                                 decimals = false;
                                                 mode = 1;
                                                 divide = 10;
@@ -1302,6 +1318,8 @@ namespace WindowsFormsApplication1
                                             }
                                             break;
                                         case 1:  // get integer part (degrees) of latitude
+                                            if (str[i2] == '-')
+                                                sign = -1;
                                             if (str[i2] == '.')
                                             {
                                                 decimals = true;
@@ -1309,6 +1327,8 @@ namespace WindowsFormsApplication1
                                             }
                                             if (str[i2] == ',')
                                             {
+                                                latitude *= sign;
+                                                sign = 1;
                                                 decimals = false;
                                                 mode = 2;
                                                 Lorvatra.Types.Waypoint wpt = new Lorvatra.Types.Waypoint();
@@ -1398,6 +1418,7 @@ namespace WindowsFormsApplication1
 
                 catch (Exception ex)
                 {
+                    if (myStream != null) myStream.Close();
                     MessageBox.Show("Error: Could not read file from disk. Original error: " + ex.Message);
                 }
             }// if open file dialog ok
@@ -1488,7 +1509,7 @@ namespace WindowsFormsApplication1
                             {
                                 writer.WriteLine(Route_KML_template[i]);
                             }
-                            writer.WriteLine("<name>" + saveFileDialog1.FileName + "</name>");
+                            writer.WriteLine("<name>" + System.Security.SecurityElement.Escape(saveFileDialog1.FileName) + "</name>");
                             for (int i = 4; i <= 39; i++)
                             {
                                 writer.WriteLine(Route_KML_template[i]);
