@@ -61,6 +61,8 @@ public class RulesTests
         Assert.Equal("W3°15.250'", App.Ui(() => (string)App.Call("GPXConvertdegdecimaltolongitudeMinDecimal", -3254167)));
         Assert.Equal("N46°0.000'", App.Ui(() => (string)App.Call("GPXConvertdegdecimaltolatitudeMinDecimal", 45999999)));
         Assert.Equal("W7°0.000'", App.Ui(() => (string)App.Call("GPXConvertdegdecimaltolongitudeMinDecimal", -6999999)));
+        Assert.Equal("S45°30.251'", App.Ui(() => (string)App.Call("GPXConvertdegdecimaltolatitudeMinDecimal", -45504180)));
+        Assert.Equal("W3°15.251'", App.Ui(() => (string)App.Call("GPXConvertdegdecimaltolongitudeMinDecimal", -3254180)));
         Assert.Null(App.Ui(() => (string)App.Call("GPXConvertdegdecimaltolatitudeMinDecimal", 90000001)));
     }
 

@@ -560,9 +560,10 @@ namespace WindowsFormsApplication1
             min = absvalue / CCxxx0_CHANNR;
             if (absvalue - CCxxx0_CHANNR * min > 5)
             {
-                absvalue++;
+                absvalue = (min + 1) * CCxxx0_CHANNR;
             }
-            // A last digit of 9 carries into the minutes, and from 59.9999 into the degrees.
+            // A last digit of 6 to 9 rounds up to the next thousandth, which carries into the
+            // minutes, and from 59.9996 into the degrees.
             if (absvalue == 600000)
             {
                 deg++;
@@ -572,8 +573,8 @@ namespace WindowsFormsApplication1
             decimal_part = absvalue / 10000;
             absvalue = absvalue - decimal_part * 10000;
             string temp_string = absvalue.ToString();
-            // Pads the ten-thousandths remainder to 4 digits and then keeps the first 3, so the
-            // last digit is cut.
+            // Pads the ten-thousandths remainder to 4 digits and then keeps the first 3; the last
+            // digit, already rounded above, is cut.
             while (temp_string.Length < 4)
             {
                 temp_string = temp_string.Insert(0, "0");
@@ -618,7 +619,7 @@ namespace WindowsFormsApplication1
             min = absvalue / CCxxx0_CHANNR;
             if (absvalue - CCxxx0_CHANNR * min > 5)
             {
-                absvalue++;
+                absvalue = (min + 1) * CCxxx0_CHANNR;
             }
             if (absvalue == 600000)
             {
