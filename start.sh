@@ -8,7 +8,7 @@ cd "$(dirname "$0")"
 if [ -z "${TTYS0_MASKED:-}" ]; then
     exec env TTYS0_MASKED=1 unshare -m --propagation private sh -c 'mount --bind /dev/null /dev/ttyS0 && exec bash start.sh "$@"' sh "$@"
 fi
-dotnet build 002_WindowsFormsApplication1/WindowsFormsApplication1.csproj -v q -nologo >/dev/null
+dotnet build WindowsFormsApplication1/WindowsFormsApplication1.csproj -v q -nologo >/dev/null
 bash stubs/device.sh build
 if [ -z "${DISPLAY:-}" ]; then
     Xvfb :98 -screen 0 1280x1024x24 >/dev/null 2>&1 &
@@ -18,4 +18,4 @@ fi
 bash stubs/device.sh "$@" &
 trap "kill $! 2>/dev/null" EXIT
 sleep 1
-LD_PRELOAD=$PWD/stubs/bin/modemlines.so MONO_IOMAP=all mono 002_WindowsFormsApplication1/bin/Debug/net48/WindowsFormsApplication1.exe
+LD_PRELOAD=$PWD/stubs/bin/modemlines.so MONO_IOMAP=all mono WindowsFormsApplication1/bin/Debug/net48/WindowsFormsApplication1.exe
