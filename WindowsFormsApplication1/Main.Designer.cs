@@ -143,12 +143,6 @@ namespace WindowsFormsApplication1
         private const int WRITE_MEMORY_ADRESS_FROM = 0xCC;
         private const int GET_SOFT_DONGLE_BOOT_LOADER_VERSION = 0x1C;
         private const int SEND_NOW_TO_CC2500 = 0xF2;
-        private const int ModemConfig0Register = 0x14;
-        private const int CCxxx0_DEVIATN = 0x15;
-        private const int CCxxx0_MCSM2 = 0x16;
-        private const int CCxxx0_MCSM1 = 0x17;
-        private const int CCxxx0_BSCFG = 0x1A;
-        private const int BURST = 0x40;
 
         private void InitializeComponent()
         {
@@ -703,21 +697,7 @@ namespace WindowsFormsApplication1
         private const int EEPROM_ADD_WAYPOINT_TIME_DISP_SPEED = 135;
         private const int EEPROM_ADD_MAG_GPS_HEADING = 150;
         private int RSSI_Level;
-        private const int CCxxx0_CHANNR = 0x0A;
-        private const int FrequencySynthControl1 = 0x0B;
         private const int FrequencySynthControl0 = 0x0C;
-        private const int CCxxx0_FREQ2 = 0x0D;
-        private const int CCxxx0_FREQ1 = 0x0E;
-        private const int CCxxx0_FREQ0 = 0x0F;
-        private const int ModemConfig3 = 0x11;
-        private const int ModemConfig1 = 0x13;
-        private const int CCxxx0_MCSM0 = 0x18;
-        private const int CCxxx0_WOREVT1 = 0x1E;
-        private const int CCxxx0_AGCTEST = 0x2B;
-        private const int CCxxx0_TEST2 = 0x2C;
-        private const int CCxxx0_TEST1 = 0x2D;
-
-        public const int READ = 0x80;
 
         private void Button_SaveWPtodevice(System.Object sender, System.EventArgs e)
         {
@@ -738,20 +718,20 @@ namespace WindowsFormsApplication1
                 {
                     double? lon;
                     double? lat;
-                    lat = Wp_Convertlatitudetodegdecimal((this.WPBindingSource[x] as Waypoint).Wp_Latitude) * CCxxx0_CHANNR;
-                    lon = Wp_Convertlongitudetodegdecimal((this.WPBindingSource[x] as Waypoint).Wp_Longitude) * CCxxx0_CHANNR;
+                    lat = Wp_Convertlatitudetodegdecimal((this.WPBindingSource[x] as Waypoint).Wp_Latitude) * 10;
+                    lon = Wp_Convertlongitudetodegdecimal((this.WPBindingSource[x] as Waypoint).Wp_Longitude) * 10;
                     if (lat == null) lat = 0;
                     if (lon == null) lon = 0;
-                    temp[FrequencySynthControl0 * x + 0] = (byte)(int)(lat * 1000000);
-                    temp[FrequencySynthControl0 * x + 1] = (byte)((int)(lat * 1000000) >> 8);
-                    temp[FrequencySynthControl0 * x + 2] = (byte)((int)(lat * 1000000) >> 16);
-                    temp[FrequencySynthControl0 * x + 3] = (byte)((int)(lat * 1000000) >> 24);
-                    temp[FrequencySynthControl0 * x + 4] = (byte)(int)(lon * 1000000);
-                    temp[FrequencySynthControl0 * x + 5] = (byte)((int)(lon * 1000000) >> 8);
-                    temp[FrequencySynthControl0 * x + 6] = (byte)((int)(lon * 1000000) >> 16);
-                    temp[FrequencySynthControl0 * x + 7] = (byte)((int)(lon * 1000000) >> 24);
+                    temp[12 * x + 0] = (byte)(int)(lat * 1000000);
+                    temp[12 * x + 1] = (byte)((int)(lat * 1000000) >> 8);
+                    temp[12 * x + 2] = (byte)((int)(lat * 1000000) >> 16);
+                    temp[12 * x + 3] = (byte)((int)(lat * 1000000) >> 24);
+                    temp[12 * x + 4] = (byte)(int)(lon * 1000000);
+                    temp[12 * x + 5] = (byte)((int)(lon * 1000000) >> 8);
+                    temp[12 * x + 6] = (byte)((int)(lon * 1000000) >> 16);
+                    temp[12 * x + 7] = (byte)((int)(lon * 1000000) >> 24);
                     for (y = 0; y < ((this.WPBindingSource[x] as Waypoint).Wp_Name.Length) && (y < 3); y++)
-                        temp[8 + y + FrequencySynthControl0 * x] += (byte)(((this.WPBindingSource[x] as Waypoint).Wp_Name.ToCharArray())[y]);
+                        temp[8 + y + 12 * x] += (byte)(((this.WPBindingSource[x] as Waypoint).Wp_Name.ToCharArray())[y]);
                 }
                 Main.Rx_Retry = 6;
                 Main.COM_Port_Received_WRITE_MEMORY_ADRESS_FROM = false;
@@ -787,10 +767,10 @@ namespace WindowsFormsApplication1
                 Main.COM_Port_Received_WRITE_MEMORY_ADRESS_FROM = false;
                 byte[] temp = new byte[1200];
                 for (int i = 0; i < 1200; i++) temp[i] = 0;
-                for (int i = 8; i < 1200; i += FrequencySynthControl0) temp[i] = CCxxx0_TEST1;
-                for (int i = 9; i < 1200; i += FrequencySynthControl0) temp[i] = CCxxx0_TEST1;
-                for (int i = 10; i < 1200; i += FrequencySynthControl0) temp[i] = CCxxx0_TEST1;
-                for (int i = 11; i < 1200; i += FrequencySynthControl0) temp[i] = CCxxx0_TEST1;
+                for (int i = 8; i < 1200; i += 12) temp[i] = 45;
+                for (int i = 9; i < 1200; i += 12) temp[i] = 45;
+                for (int i = 10; i < 1200; i += 12) temp[i] = 45;
+                for (int i = 11; i < 1200; i += 12) temp[i] = 45;
                 Main.Rx_Retry = 6;
                 Main.COM_Port_Received_WRITE_MEMORY_ADRESS_FROM = false;
                 do
@@ -854,9 +834,9 @@ namespace WindowsFormsApplication1
                 Main.COM_Port_Received_WRITE_MEMORY_ADRESS_FROM = false;
                 byte[] temp = new byte[1200];
                 for (int i = 0; i < 1200; i++) temp[i] = 0;
-                for (int i = 8; i < 1200; i += FrequencySynthControl0) temp[i] = 78;//"N"
-                for (int i = 9; i < 1200; i += FrequencySynthControl0) temp[i] = 101;//"e"
-                for (int i = 10; i < 1200; i += FrequencySynthControl0) temp[i] = 119;//"w"
+                for (int i = 8; i < 1200; i += 12) temp[i] = 78;//"N"
+                for (int i = 9; i < 1200; i += 12) temp[i] = 101;//"e"
+                for (int i = 10; i < 1200; i += 12) temp[i] = 119;//"w"
                 Main.Rx_Retry = 6;
                 do
                 {
@@ -927,15 +907,15 @@ namespace WindowsFormsApplication1
                 temp[6] = Convert.ToByte(this.comboBoxWPDiffheading.SelectedIndex);
                 temp[7] = Convert.ToByte(this.comboBoxLoggerGPS.SelectedIndex + 1);
                 temp[8] = Convert.ToByte(this.comboBoxLoggerGPScondition.SelectedIndex);
-                temp[9] = (byte)((this.comboBoxMagVar.SelectedIndex + CCxxx0_TEST1) % 256);
-                temp[CCxxx0_CHANNR] = (byte)((this.comboBoxMagVar.SelectedIndex + CCxxx0_TEST1) / 256);
-                temp[FrequencySynthControl1] = (byte)(this.comboBoxDevOffset.SelectedIndex - 179);
-                temp[FrequencySynthControl0] = (byte)((ushort)(this.comboBoxDevOffset.SelectedIndex - 179) / 256);
-                temp[CCxxx0_FREQ2] = (byte)((this.comboBoxSLDOffset.SelectedIndex) % 256);
-                temp[CCxxx0_FREQ1] = (byte)((this.comboBoxSLDOffset.SelectedIndex) / 256);
-                temp[CCxxx0_FREQ0] = Convert.ToByte(this.comboBoxTIMExit.SelectedIndex);
+                temp[9] = (byte)((this.comboBoxMagVar.SelectedIndex + 45) % 256);
+                temp[10] = (byte)((this.comboBoxMagVar.SelectedIndex + 45) / 256);
+                temp[11] = (byte)(this.comboBoxDevOffset.SelectedIndex - 179);
+                temp[12] = (byte)((ushort)(this.comboBoxDevOffset.SelectedIndex - 179) / 256);
+                temp[13] = (byte)((this.comboBoxSLDOffset.SelectedIndex) % 256);
+                temp[14] = (byte)((this.comboBoxSLDOffset.SelectedIndex) / 256);
+                temp[15] = Convert.ToByte(this.comboBoxTIMExit.SelectedIndex);
                 temp[16] = Convert.ToByte(this.comboBoxSLDExit.SelectedIndex);
-                temp[ModemConfig3] = Convert.ToByte(this.comboBoxBarGraph.SelectedIndex);
+                temp[17] = Convert.ToByte(this.comboBoxBarGraph.SelectedIndex);
                 temp[18] = Convert.ToByte(this.comboBoxMAGGPS_Head.SelectedIndex);
                 if (this.comboBoxlabelTIMactivateSLD.SelectedIndex == 1) temp[18] |= 0x80;
 
@@ -943,7 +923,7 @@ namespace WindowsFormsApplication1
                 {
                     NSCOMport_DiscardInBuffer();
                     NSCOMport_DiscardOutBuffer();
-                    Send_Write_Memory_Adress(256 * 2048 + EEPROM_ADD_Route_WP_Threshold, temp, ModemConfig1);
+                    Send_Write_Memory_Adress(256 * 2048 + EEPROM_ADD_Route_WP_Threshold, temp, 19);
                 } while ((Check_Retry_Counter() == false) && (Wait_For_COM_PORT_RX_WRITE_MEMORY_ADRESS_FROM(500) == false));
                 NSCOMport_DiscardInBuffer();
                 Start_Timer2();
@@ -969,16 +949,16 @@ namespace WindowsFormsApplication1
                 NSCOMport_DiscardOutBuffer();
                 progressBarSetup.Value = 0;
                 progressBarSetup.Visible = true;
-                Received_Data = Send_Read_Memory_Adress(EEPROM_ADD_Route_WP_Threshold, ModemConfig1, 200);
+                Received_Data = Send_Read_Memory_Adress(EEPROM_ADD_Route_WP_Threshold, 19, 200);
                 if (Main.Rx_Retry != 0)
                 {
                     progressBarSetup.Value = 100;
                     int temp;
                     temp = _2U8toU16(Received_Data, 9);
-                    if ((temp < CCxxx0_TEST1) | (temp > 135)) this.comboBoxMagVar.SelectedIndex = CCxxx0_TEST1;
-                    else this.comboBoxMagVar.SelectedIndex = temp - CCxxx0_TEST1; // mag var offset
+                    if ((temp < 45) | (temp > 135)) this.comboBoxMagVar.SelectedIndex = 45;
+                    else this.comboBoxMagVar.SelectedIndex = temp - 45; // mag var offset
 
-                    temp = (_2U8toU16(Received_Data, FrequencySynthControl1));
+                    temp = (_2U8toU16(Received_Data, 11));
                     temp = (short)temp;
                     if (temp < -179 || temp > 180) this.comboBoxDevOffset.SelectedIndex = 179; // device offset
                     else this.comboBoxDevOffset.SelectedIndex = temp + 179;
@@ -995,11 +975,11 @@ namespace WindowsFormsApplication1
                     else if (temp == 450) this.comboBoxRoute.SelectedIndex = 8;
                     else this.comboBoxRoute.SelectedIndex = 9;
 
-                    temp = (_2U8toU16(Received_Data, CCxxx0_FREQ2));
+                    temp = (_2U8toU16(Received_Data, 13));
                     if (temp < 0 || temp > 200) this.comboBoxSLDOffset.SelectedIndex = 0;
                     else this.comboBoxSLDOffset.SelectedIndex = temp;
 
-                    temp = (Received_Data[ModemConfig3]);
+                    temp = (Received_Data[17]);
                     if ((temp < 0) | (temp > 5)) this.comboBoxBarGraph.SelectedIndex = 3;
                     else this.comboBoxBarGraph.SelectedIndex = temp;
 
@@ -1013,7 +993,7 @@ namespace WindowsFormsApplication1
                     if (temp == 0) this.comboBoxlabelTIMactivateSLD.SelectedIndex = 0;
                     else this.comboBoxlabelTIMactivateSLD.SelectedIndex = 1;
 
-                    temp = (Received_Data[CCxxx0_FREQ0]);
+                    temp = (Received_Data[15]);
                     if ((temp < 0) | (temp > 4)) this.comboBoxTIMExit.SelectedIndex = 4;
                     else this.comboBoxTIMExit.SelectedIndex = temp;
 
@@ -1120,7 +1100,7 @@ namespace WindowsFormsApplication1
                 }
                 else
                 {
-                    byte default_device_address = CCxxx0_AGCTEST;
+                    byte default_device_address = 0x2B;
                     if (rf_tune.button_RF_Start.DialogResult == System.Windows.Forms.DialogResult.Yes)
                     {
                         progressBarSetup.Value = 0;

@@ -89,10 +89,10 @@ namespace WindowsFormsApplication1
                         outputFile.WriteLine(GPS_KML_template[0]);
                         outputFile.WriteLine(GPS_KML_template[1]);
                         outputFile.WriteLine("<name>Navigation " + navig.Navigation_number + " - " + navig.Date_time + "</name>");
-                        // The range of template lines copied here ends at index CCxxx0_FREQ2
+                        // The range of template lines copied here ends at index 13
                         // inclusive. The altitude-mode line and the line after it are chosen
                         // separately below.
-                        for (int i = 3; i <= CCxxx0_FREQ2; i++)
+                        for (int i = 3; i <= 13; i++)
                         {
                             outputFile.WriteLine(GPS_KML_template[i]);
                         }
@@ -100,10 +100,10 @@ namespace WindowsFormsApplication1
                         // With altitude OFF the template's own altitude-mode line is kept.
                         // Otherwise absolute mode is written, so the altitude written with each
                         // point is used as given.
-                        if (param_user.altitude == "OFF") { outputFile.WriteLine(GPS_KML_template[CCxxx0_FREQ1]); }
+                        if (param_user.altitude == "OFF") { outputFile.WriteLine(GPS_KML_template[14]); }
                         else { outputFile.WriteLine("<altitudeMode>absolute</altitudeMode>"); }
 
-                        outputFile.WriteLine(GPS_KML_template[CCxxx0_FREQ0]);
+                        outputFile.WriteLine(GPS_KML_template[15]);
                         // A null slot ends the track, so any points after the first null are not
                         // written.
                         for (int i = 0; i < navig.GPS_Points.Length; i++)
@@ -125,9 +125,9 @@ namespace WindowsFormsApplication1
                         }
 
                         // The closing template lines start at index 16 and run through
-                        // ModemConfig0Register inclusive. They must follow the coordinate list so
+                        // 20 inclusive. They must follow the coordinate list so
                         // the document closes after the points.
-                        for (int i = 16; i <= ModemConfig0Register; i++)
+                        for (int i = 16; i <= 20; i++)
                         {
                             outputFile.WriteLine(GPS_KML_template[i]);
                         }
@@ -397,12 +397,12 @@ namespace WindowsFormsApplication1
                             // The high nibble of the checksum becomes the first hex digit and the
                             // low nibble the second. Values 0-9 map to '0'-'9'; larger values use
                             // the letter branch.
-                            byte digit = (byte)((CheckSum >> 4) & CCxxx0_FREQ0);
+                            byte digit = (byte)((CheckSum >> 4) & 0x0F);
                             if (digit <= 9) { digit_msb = (char)(digit + '0'); }
-                            else { digit_msb = (char)(digit - CCxxx0_CHANNR + 'A'); }
-                            digit = (byte)(CheckSum & CCxxx0_FREQ0);
+                            else { digit_msb = (char)(digit - 10 + 'A'); }
+                            digit = (byte)(CheckSum & 0x0F);
                             if (digit <= 9) { digit_lsb = (char)(digit + '0'); }
-                            else { digit_lsb = (char)(digit - CCxxx0_CHANNR + 'A'); }
+                            else { digit_lsb = (char)(digit - 10 + 'A'); }
                             // The two hex digits follow a '*', giving the "sentence*HH" form used
                             // by NMEA-style lines.
                             talker += "*" + digit_msb.ToString() + digit_lsb.ToString();
@@ -663,12 +663,12 @@ namespace WindowsFormsApplication1
                             char digit_msb, digit_lsb;
                             // Same nibble-to-hex conversion as the replay export. Both must change
                             // together if either changes.
-                            byte digit = (byte)((CheckSum >> 4) & CCxxx0_FREQ0);
+                            byte digit = (byte)((CheckSum >> 4) & 0x0F);
                             if (digit <= 9) { digit_msb = (char)(digit + '0'); }
-                            else { digit_msb = (char)(digit - CCxxx0_CHANNR + 'A'); }
-                            digit = (byte)(CheckSum & CCxxx0_FREQ0);
+                            else { digit_msb = (char)(digit - 10 + 'A'); }
+                            digit = (byte)(CheckSum & 0x0F);
                             if (digit <= 9) { digit_lsb = (char)(digit + '0'); }
-                            else { digit_lsb = (char)(digit - CCxxx0_CHANNR + 'A'); }
+                            else { digit_lsb = (char)(digit - 10 + 'A'); }
                             talker += "*" + digit_msb.ToString() + digit_lsb.ToString();
 
                             outputFile.WriteLine(talker);

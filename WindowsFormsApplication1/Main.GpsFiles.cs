@@ -70,13 +70,13 @@ namespace WindowsFormsApplication1
                                     string buffer = points_received[index][index1 - 2].ToString();
                                     buffer += points_received[index][index1 - 1].ToString();
                                     // Each digit is its character code minus 48 ('0'). The tens
-                                    // digit is scaled by CCxxx0_CHANNR.
-                                    int day = (buffer[0] - 48) * CCxxx0_CHANNR;
+                                    // digit is scaled by 10.
+                                    int day = (buffer[0] - 48) * 10;
                                     day += (buffer[1] - 48);
                                     index1 += 3;
                                     buffer = points_received[index][index1 - 2].ToString();
                                     buffer += points_received[index][index1 - 1].ToString();
-                                    int month = (buffer[0] - 48) * CCxxx0_CHANNR;
+                                    int month = (buffer[0] - 48) * 10;
                                     month += (buffer[1] - 48);
                                     index1++;
                                     buffer = points_received[index][index1].ToString();
@@ -85,17 +85,17 @@ namespace WindowsFormsApplication1
                                     buffer += points_received[index][index1 + 3].ToString();
                                     int year = (buffer[0] - 48) * 1000;
                                     year += (buffer[1] - 48) * 100;
-                                    year += (buffer[2] - 48) * CCxxx0_CHANNR;
+                                    year += (buffer[2] - 48) * 10;
                                     year += (buffer[3] - 48);
 
                                     // The start time is read from fixed columns 0-1, 3-4 and 6-7
                                     // of the first point line, which is the HH:MM:SS prefix the
                                     // saver writes.
-                                    int hour = (points_received[index + 1][0] - 48) * CCxxx0_CHANNR;
+                                    int hour = (points_received[index + 1][0] - 48) * 10;
                                     hour += (points_received[index + 1][1] - 48);
-                                    int min = (points_received[index + 1][3] - 48) * CCxxx0_CHANNR;
+                                    int min = (points_received[index + 1][3] - 48) * 10;
                                     min += (points_received[index + 1][4] - 48);
-                                    int sec = (points_received[index + 1][6] - 48) * CCxxx0_CHANNR;
+                                    int sec = (points_received[index + 1][6] - 48) * 10;
                                     sec += (points_received[index + 1][7] - 48);
 
                                     (newobject as Navigation).Date_time = new DateTime(year, month, day, hour, min, sec);
@@ -215,8 +215,8 @@ namespace WindowsFormsApplication1
                                     // taken as a single wrap, e.g. 12:00:55 to 12:01:05 gives 60 -
                                     // 55 + 5 = 10 s. A block with only one point reads the blank
                                     // line here and throws.
-                                    int min_tmp = (points_received[index + 2][3] - 48) * CCxxx0_CHANNR + (points_received[index + 2][4] - 48);
-                                    int sec_tmp = (points_received[index + 2][6] - 48) * CCxxx0_CHANNR;
+                                    int min_tmp = (points_received[index + 2][3] - 48) * 10 + (points_received[index + 2][4] - 48);
+                                    int sec_tmp = (points_received[index + 2][6] - 48) * 10;
                                     sec_tmp += (points_received[index + 2][7] - 48);
 
                                     // The result is cast to byte, so only gaps of under 256 s
@@ -232,9 +232,9 @@ namespace WindowsFormsApplication1
                                     while (points_received[index] != "")
                                     {
                                         string buf = "";
-                                        // Coordinates start at column FrequencySynthControl1,
+                                        // Coordinates start at column 11,
                                         // after the time prefix.
-                                        int K = FrequencySynthControl1;
+                                        int K = 11;
                                         // The degree sign is accepted as either char 176 or char
                                         // 730, so files with either glyph parse.
                                         while (!((points_received[index][K] == (char)176) || (points_received[index][K] == (char)730))) //Extraire le degré (0°)
@@ -764,7 +764,7 @@ namespace WindowsFormsApplication1
             {
                 if (Main.NS_Device_Communication_State == LORVATRA_DEVICE_COMMUNICATION_STATE_MACHINE.CONNECTED)
                 {
-                    int count = ModemConfig1;
+                    int count = 19;
                     int userData = 0;
                     // The periodic timer is paused for the transfer. Every exit path below
                     // restarts it.
@@ -780,27 +780,27 @@ namespace WindowsFormsApplication1
                     Trame_RF_to_send[2] = (byte)(count % 0x100);    //Number pf bytes in protocol_data_buffer[] : LSB second
                     Trame_RF_to_send[3] = (byte)(userData / 0x100);   //user data high byte
                     Trame_RF_to_send[4] = (byte)(userData % 0x100);   //user data low byte
-                    Trame_RF_to_send[5] = 0xF2;                       //Température de la batterie desktop + if
+                    Trame_RF_to_send[5] = SEND_NOW_TO_CC2500;
                     Trame_RF_to_send[6] = 0x00;                       //Niveau de charge de la batterie Low Power desktop       
-                    Trame_RF_to_send[7] = FrequencySynthControl1;             //Adresse du destinataire
+                    Trame_RF_to_send[7] = 11;             //Adresse du destinataire
                     Trame_RF_to_send[8] = 0x7F;                       //Power + 12.5Dbm pour la communication | Adresse de l'expéditeur RF      
                     Trame_RF_to_send[9] = 0x09;                       //CMD ID
-                    Trame_RF_to_send[CCxxx0_CHANNR] = CC2500_NS_DEVICE_ADDRESS;                       //Identifiant personnalisé du DESKTOP
-                    Trame_RF_to_send[FrequencySynthControl1] = READ_MEMORY_ADRESS_FROM;       //Identifiant personnalisé du NS
+                    Trame_RF_to_send[10] = CC2500_NS_DEVICE_ADDRESS;                       //Identifiant personnalisé du DESKTOP
+                    Trame_RF_to_send[11] = READ_MEMORY_ADRESS_FROM;       //Identifiant personnalisé du NS
 
                     int VALVE_TIME_tmp = FLASH_DATA_WP_START_ADDR;
                     // The flash start address goes out as three bytes, most significant first.
                     // Only the low 24 bits are sent.
-                    Trame_RF_to_send[FrequencySynthControl0] = (byte)(VALVE_TIME_tmp >> 16);
-                    Trame_RF_to_send[CCxxx0_FREQ2] = (byte)(VALVE_TIME_tmp >> 8);
-                    Trame_RF_to_send[CCxxx0_FREQ1] = (byte)(VALVE_TIME_tmp);
+                    Trame_RF_to_send[12] = (byte)(VALVE_TIME_tmp >> 16);
+                    Trame_RF_to_send[13] = (byte)(VALVE_TIME_tmp >> 8);
+                    Trame_RF_to_send[14] = (byte)(VALVE_TIME_tmp);
 
                     // 1200 bytes are requested, matching the 12 chunks of 100 read below and the
                     // copy loop at the end.
                     int length = 1200;
 
                     // The length is big-endian, e.g. 1200 gives 0x04 then 0xB0.
-                    Trame_RF_to_send[CCxxx0_FREQ0] = (byte)(length / 256);
+                    Trame_RF_to_send[15] = (byte)(length / 256);
                     Trame_RF_to_send[16] = (byte)(length % 256);
 
                     ushort CRC = 0xffff;
@@ -810,7 +810,7 @@ namespace WindowsFormsApplication1
                     for (byte i = 9; i <= 16; i++)
                         CRC = culCalcCRC(Trame_RF_to_send[i], CRC);
 
-                    Trame_RF_to_send[ModemConfig3] = (byte)(CRC >> 8);
+                    Trame_RF_to_send[17] = (byte)(CRC >> 8);
                     Trame_RF_to_send[18] = (byte)(CRC >> 0);
 
                     progressBarWP.Value = 0;

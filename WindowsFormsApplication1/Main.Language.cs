@@ -128,11 +128,11 @@ public partial class Main
 			    selectIndex = comboBoxMagVar.SelectedIndex;
 			    comboBoxMagVar.Items.Clear();
 				labelMAGVAR.Text = "Déclinaison magnétique";
-				// The list runs from CCxxx0_TEST1 West down to CCxxx0_TEST1 East, giving
-				// 2*CCxxx0_TEST1+1 items with "0 degré" at index CCxxx0_TEST1. For a value of 30
+				// The list runs from 45 West down to 45 East, giving
+				// 2*45+1 items with "0 degré" at index 45. For a value of 30
 				// that is 61 items, with index 30 = 0. The English branch must produce the same
 				// sequence so the saved index keeps its meaning.
-				for(int i = CCxxx0_TEST1; i > 1; i--)
+				for(int i = 45; i > 1; i--)
 				{
 					comboBoxMagVar.Items.Add(i + " degrés Ouest");
 				}
@@ -141,7 +141,7 @@ public partial class Main
 				comboBoxMagVar.Items.Add("1 degré Ouest");
 				comboBoxMagVar.Items.Add("0 degré");
 				comboBoxMagVar.Items.Add("1 degré Est");
-				for(int i = 2; i <= CCxxx0_TEST1; i++)
+				for(int i = 2; i <= 45; i++)
 				{
 					comboBoxMagVar.Items.Add(i + " degrés Est");
 				}
@@ -351,8 +351,8 @@ public partial class Main
 			    selectIndex = comboBoxLoggerGPS.SelectedIndex;
 			    comboBoxLoggerGPS.Items.Clear();
 				labelLoggerGPS.Text = "Trace GPS : temps entre chaque point et déclenchement";
-				// Items are 1..CCxxx0_WOREVT1 seconds, so index n means n+1 seconds.
-				for(int i = 1; i <= CCxxx0_WOREVT1; i++)
+				// Items are 1..30 seconds, so index n means n+1 seconds.
+				for(int i = 1; i <= 30; i++)
 				{
 					comboBoxLoggerGPS.Items.Add(i + " sec");
 				}
@@ -414,7 +414,7 @@ public partial class Main
 				toolTip1.SetToolTip((System.Windows.Forms.Control)labelMAGGPS_Head, "Permet de choisir si l'affichage du cap se base sur le cap magnétique ou le cap GPS");
 				toolTip1.SetToolTip((System.Windows.Forms.Control)comboBoxMAGGPS_Head, "Permet de choisir si l'affichage du cap se base sur le cap magnétique ou le cap GPS");
 				
-			    helpToolStripMenuItem.Size = new System.Drawing.Size(EEPROM_ADD_MAG_GPS_HEADING, CCxxx0_MCSM2);
+			    helpToolStripMenuItem.Size = new System.Drawing.Size(150, 22);
 				helpToolStripMenuItem.Text = "Mode d'emploi";
 				
 				
@@ -531,14 +531,14 @@ public partial class Main
 				labelMAGVAR.Text = "Magnetic variation";
 				// Must yield exactly the same count and order as the French MagVar list so the
 				// saved index survives the switch.
-				for(int i = CCxxx0_TEST1; i > 1; i--)
+				for(int i = 45; i > 1; i--)
 				{
 					comboBoxMagVar.Items.Add("West " + i + " degrees");
 				}
 				comboBoxMagVar.Items.Add("West 1 degree");
 				comboBoxMagVar.Items.Add("0 degree");
 				comboBoxMagVar.Items.Add("East 1 degree");
-				for(int i = 2; i <= CCxxx0_TEST1; i++)
+				for(int i = 2; i <= 45; i++)
 				{
 					comboBoxMagVar.Items.Add("East " + i + " degrees");
 				}
@@ -735,7 +735,7 @@ public partial class Main
 			    selectIndex = comboBoxLoggerGPS.SelectedIndex;
 			    comboBoxLoggerGPS.Items.Clear();
 				labelLoggerGPS.Text = "GPS Logger : time in between each point";
-				for(int i = 1; i <= CCxxx0_WOREVT1; i++)
+				for(int i = 1; i <= 30; i++)
 				{
 					comboBoxLoggerGPS.Items.Add(i + " sec");
 				}
@@ -791,7 +791,7 @@ public partial class Main
 				toolTip1.SetToolTip((System.Windows.Forms.Control)comboBoxMAGGPS_Head, "Allow to choose if the heading is based on the magnetic sensor or the GPS");
 				
 				
-				helpToolStripMenuItem.Size = new System.Drawing.Size(EEPROM_ADD_MAG_GPS_HEADING, CCxxx0_MCSM2);
+				helpToolStripMenuItem.Size = new System.Drawing.Size(150, 22);
 				helpToolStripMenuItem.Text = "Online manual";
 				
 				labelTIMactivateSLD.Text = "SLD displayed on Timer activation";

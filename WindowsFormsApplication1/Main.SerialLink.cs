@@ -360,7 +360,7 @@ namespace WindowsFormsApplication1
                                         {
                                             NS_Device_Serial_Number = "";
                                             // Twelve bytes give 24 characters, one per nibble.
-                                            // Each nibble below CCxxx0_CHANNR becomes a digit from
+                                            // Each nibble below 10 becomes a digit from
                                             // '0', and the rest become letters from 'A'.
                                             for (int k = 3; k < 15; k++)
                                             {
@@ -368,13 +368,13 @@ namespace WindowsFormsApplication1
                                                 // The high nibble. For example, byte 0x3C gives 3
                                                 // here.
                                                 temp /= 16;
-                                                if (temp < CCxxx0_CHANNR)
+                                                if (temp < 10)
                                                 {
                                                     NS_Device_Serial_Number += ((char)(0x30 + temp)).ToString();
                                                 }
                                                 else
                                                 {
-                                                    NS_Device_Serial_Number += ((char)(0x41 + temp - CCxxx0_CHANNR)).ToString();
+                                                    NS_Device_Serial_Number += ((char)(0x41 + temp - 10)).ToString();
                                                 }
                                                 temp = RX_buffer[k];
                                                 // Multiplying by 16 pushes the high nibble out of
@@ -383,13 +383,13 @@ namespace WindowsFormsApplication1
                                                 // 0x0C.
                                                 temp *= 16;
                                                 temp /= 16;
-                                                if (temp < CCxxx0_CHANNR)
+                                                if (temp < 10)
                                                 {
                                                     NS_Device_Serial_Number += ((char)(0x30 + temp)).ToString();
                                                 }
                                                 else
                                                 {
-                                                    NS_Device_Serial_Number += ((char)(0x41 + temp - CCxxx0_CHANNR)).ToString();
+                                                    NS_Device_Serial_Number += ((char)(0x41 + temp - 10)).ToString();
                                                 }
                                             }
                                         }
@@ -506,8 +506,8 @@ namespace WindowsFormsApplication1
                 return;
             }
             // Turns a raw byte into a signed value by subtracting 256. For example, 0xF0 (240)
-            // becomes −16, assuming READ holds the sign-bit threshold.
-            if (RSSI_Level >= READ)
+            // becomes −16; 0x80 and above are the negative values.
+            if (RSSI_Level >= 0x80)
             {
                 RSSI_Level -= (0xff + 1);
             }
@@ -549,7 +549,7 @@ namespace WindowsFormsApplication1
             // The frame is five bytes of dongle header, then the radio packet, then a CRC16 placed
             // just after the command byte. The length fields use the array size as bytes to send
             // and 0 as bytes expected back.
-            number_data_to_send = CCxxx0_FREQ1;//Header length, included CRC(so NSOriginalimpose 11),
+            number_data_to_send = 14;//Header length, included CRC(so NSOriginalimpose 11),
             number_data_to_receive = 0;
             byte[] msg = new byte[number_data_to_send];
             msg[0] = 38;
@@ -559,25 +559,25 @@ namespace WindowsFormsApplication1
             msg[4] = (byte)(number_data_to_receive);
 
 
-            msg[5] = 0xF2;
+            msg[5] = SEND_NOW_TO_CC2500;
             msg[6] = 0;
             msg[7] = 6;//RX_Pack_Len ;//2+3(data pack+dest)         
             msg[8] = 127;//0x7F; (Max size here to support different CC2500_NS_DEVICE_ADDRESS)
             msg[9] = 4;
-            msg[CCxxx0_CHANNR] = CC2500_NS_DEVICE_ADDRESS;
-            msg[FrequencySynthControl1] = NS360RC_GET_SERIAL_NUMBER_RQ;
+            msg[10] = CC2500_NS_DEVICE_ADDRESS;
+            msg[11] = NS360RC_GET_SERIAL_NUMBER_RQ;
 
 
             //for self configuration
             UInt16 crc16 = 0xffff;
             // The CRC covers the payload length byte (index 9) through the command byte. It is
             // sent high byte first in the two slots after them.
-            for (byte j = 9; j <= FrequencySynthControl1; j++)
+            for (byte j = 9; j <= 11; j++)
             {
                 crc16 = culCalcCRC(msg[j], crc16);
             }
-            msg[FrequencySynthControl0] = (byte)(crc16 >> 8);
-            msg[CCxxx0_FREQ2] = (byte)(crc16);
+            msg[12] = (byte)(crc16 >> 8);
+            msg[13] = (byte)(crc16);
             COM_Port_Send(msg, number_data_to_send);
         }
 
@@ -604,9 +604,9 @@ namespace WindowsFormsApplication1
         void read_write_CC2500_buffer()
         {
             int number_data_to_send, number_data_to_receive;
-            number_data_to_send = BURST;
+            number_data_to_send = 64;
             number_data_to_receive = 0;
-            // Five header bytes plus BURST bytes of payload. Index 5 is 0, and every byte after it
+            // Five header bytes plus 64 bytes of payload. Index 5 is 0, and every byte after it
             // is filled with the same value.
             byte[] msg = new byte[number_data_to_send + 5];
             msg[0] = 38;
@@ -615,9 +615,9 @@ namespace WindowsFormsApplication1
             msg[3] = (byte)(number_data_to_receive / 256);
             msg[4] = (byte)(number_data_to_receive);
             msg[5] = 0;
-            for (int i = 6; i < (BURST + 5); i++)
+            for (int i = 6; i < (64 + 5); i++)
             {
-                msg[i] = CCxxx0_CHANNR;
+                msg[i] = 10;
             }
             COM_Port_Send(msg, number_data_to_send + 5);
         }
@@ -625,7 +625,7 @@ namespace WindowsFormsApplication1
         void Send_Tx_FIFO_NS360RC_Pairing_Rq()
         {
             int number_data_to_send, number_data_to_receive;
-            number_data_to_send = CCxxx0_FREQ1;//Header length, included CRC(so NSOriginalimpose 11),
+            number_data_to_send = 14;//Header length, included CRC(so NSOriginalimpose 11),
             number_data_to_receive = 0;
             byte[] msg = new byte[number_data_to_send];
             msg[0] = 38;
@@ -633,23 +633,23 @@ namespace WindowsFormsApplication1
             msg[2] = (byte)(number_data_to_send);
             msg[3] = (byte)(number_data_to_receive / 256);
             msg[4] = (byte)(number_data_to_receive);
-            msg[5] = 0xF2;
+            msg[5] = SEND_NOW_TO_CC2500;
             msg[6] = 0;
             msg[7] = 6;//RX_Pack_Len ;//2+3(data pack+dest)         
             msg[8] = 127;//0x7F; (Max size here to support different CC2500_NS_DEVICE_ADDRESS)
             msg[9] = 4;
-            msg[CCxxx0_CHANNR] = CC2500_NS_DEVICE_ADDRESS;
-            msg[FrequencySynthControl1] = 0x23;
+            msg[10] = CC2500_NS_DEVICE_ADDRESS;
+            msg[11] = 0x23;
 
             //for self configuration
             UInt16 crc16 = 0xffff;
-            for (byte j = 9; j <= FrequencySynthControl1; j++)
+            for (byte j = 9; j <= 11; j++)
             {
                 crc16 = culCalcCRC(msg[j], crc16);
             }
 
-            msg[FrequencySynthControl0] = (byte)(crc16 >> 8);
-            msg[CCxxx0_FREQ2] = (byte)(crc16);
+            msg[12] = (byte)(crc16 >> 8);
+            msg[13] = (byte)(crc16);
             COM_Port_Send(msg, number_data_to_send);
         }
 
@@ -657,7 +657,7 @@ namespace WindowsFormsApplication1
         void Send_Tx_FIFO_NS360RC_GetID()
         {
             int number_data_to_send, number_data_to_receive;
-            number_data_to_send = CCxxx0_FREQ1;//Header length, included CRC(so NSOriginalimpose 11),
+            number_data_to_send = 14;//Header length, included CRC(so NSOriginalimpose 11),
             number_data_to_receive = 0;
             byte[] msg = new byte[number_data_to_send];
             msg[0] = 38;
@@ -665,23 +665,23 @@ namespace WindowsFormsApplication1
             msg[2] = (byte)(number_data_to_send);
             msg[3] = (byte)(number_data_to_receive / 256);
             msg[4] = (byte)(number_data_to_receive);
-            msg[5] = 0xF2;
+            msg[5] = SEND_NOW_TO_CC2500;
             msg[6] = 0;
             msg[7] = 6;//RX_Pack_Len ;//2+3(data pack+dest)         
             msg[8] = 127;//0x7F; (Max size here to support different CC2500_NS_DEVICE_ADDRESS)
             msg[9] = 4;
-            msg[CCxxx0_CHANNR] = CC2500_NS_DEVICE_ADDRESS;
-            msg[FrequencySynthControl1] = NS_GET_ID;
+            msg[10] = CC2500_NS_DEVICE_ADDRESS;
+            msg[11] = NS_GET_ID;
 
 
             //for self configuration
             UInt16 crc16 = 0xffff;
-            for (byte j = 9; j <= FrequencySynthControl1; j++)
+            for (byte j = 9; j <= 11; j++)
             {
                 crc16 = culCalcCRC(msg[j], crc16);
             }
-            msg[FrequencySynthControl0] = (byte)(crc16 >> 8);
-            msg[CCxxx0_FREQ2] = (byte)(crc16);
+            msg[12] = (byte)(crc16 >> 8);
+            msg[13] = (byte)(crc16);
             COM_Port_Send(msg, number_data_to_send);
         }
 
@@ -695,7 +695,7 @@ namespace WindowsFormsApplication1
             int number_data_to_send, number_data_to_receive;
             // Four more bytes than the other short requests, to carry two 16-bit page numbers,
             // each big-endian.
-            number_data_to_send = CCxxx0_FREQ1 + 4;//Header length, included CRC(so NSOriginalimpose 11),
+            number_data_to_send = 14 + 4;//Header length, included CRC(so NSOriginalimpose 11),
             number_data_to_receive = 0;
             byte[] msg = new byte[number_data_to_send];
             msg[0] = 38;
@@ -703,23 +703,23 @@ namespace WindowsFormsApplication1
             msg[2] = (byte)(number_data_to_send);
             msg[3] = (byte)(number_data_to_receive / 256);
             msg[4] = (byte)(number_data_to_receive);
-            msg[5] = 0xF2;
+            msg[5] = SEND_NOW_TO_CC2500;
             msg[6] = 0;
             msg[7] = 10;//RX_Pack_Len ;//2+3(data pack+dest)         
             msg[8] = 127;//0x7F; (Max size here to support different CC2500_NS_DEVICE_ADDRESS)
             msg[9] = 6;//Payload length
-            msg[CCxxx0_CHANNR] = CC2500_NS_DEVICE_ADDRESS;
-            msg[FrequencySynthControl1] = NS360RC_PAGE_ERASE_RQ;
-            msg[FrequencySynthControl0] = (byte)(page_num_start >> 8);
-            msg[CCxxx0_FREQ2] = (byte)(page_num_start);
-            msg[CCxxx0_FREQ1] = (byte)(page_num_end >> 8);
-            msg[CCxxx0_FREQ0] = (byte)(page_num_end);
+            msg[10] = CC2500_NS_DEVICE_ADDRESS;
+            msg[11] = NS360RC_PAGE_ERASE_RQ;
+            msg[12] = (byte)(page_num_start >> 8);
+            msg[13] = (byte)(page_num_start);
+            msg[14] = (byte)(page_num_end >> 8);
+            msg[15] = (byte)(page_num_end);
 
             //for self configuration
             UInt16 crc16 = 0xffff;
             // The CRC takes in both page numbers. Its two bytes go at 16 and 17, after the last
             // page byte.
-            for (byte j = 9; j <= CCxxx0_FREQ0; j++)
+            for (byte j = 9; j <= 15; j++)
             {
                 crc16 = culCalcCRC(msg[j], crc16);
             }
@@ -730,17 +730,17 @@ namespace WindowsFormsApplication1
 
         public static void Send_Write_Memory_Adress(int adress, byte[] temp, int num_data)
         {
-            // A fixed 4200-byte buffer, so num_data plus ModemConfig3 plus 2 has to fit inside it.
+            // A fixed 4200-byte buffer, so num_data plus 17 plus 2 has to fit inside it.
             byte[] msg = new byte[4200];
 
             msg[0] = 38;
             msg[1] = 0;
-            msg[2] = FrequencySynthControl1;
+            msg[2] = 11;
             msg[3] = 0;
             msg[4] = 0;
             msg[5] = 0;
-            msg[6] = (byte)((num_data + FrequencySynthControl1) / 256);
-            msg[7] = (byte)((num_data + FrequencySynthControl1) % 256);
+            msg[6] = (byte)((num_data + 11) / 256);
+            msg[7] = (byte)((num_data + 11) % 256);
             msg[8] = 127; //This is used for 'NS but then fill 360RC_CRC16 with 0, because CRC 16 call start with 0xFFFF
             // Whenever the frame reaches 256 bytes, the one-byte length slot holds a marker instead
             // of a truncated length. The full length is carried in bytes 15 and 16.
@@ -753,14 +753,14 @@ namespace WindowsFormsApplication1
                 msg[9] = (byte)((num_data + 9) % 256);
             }
 
-            msg[CCxxx0_CHANNR] = CC2500_NS_DEVICE_ADDRESS;
-            msg[FrequencySynthControl1] = WRITE_MEMORY_ADRESS_FROM;
+            msg[10] = CC2500_NS_DEVICE_ADDRESS;
+            msg[11] = WRITE_MEMORY_ADRESS_FROM;
             // The address is a 24-bit big-endian value. For example, 0x012345 goes out as 01 23
             // 45.
-            msg[FrequencySynthControl0] = (byte)(adress >> 16);
-            msg[CCxxx0_FREQ2] = (byte)(adress >> 8);
-            msg[CCxxx0_FREQ1] = (byte)(adress);
-            msg[CCxxx0_FREQ0] = (byte)((num_data + 9) / 256);
+            msg[12] = (byte)(adress >> 16);
+            msg[13] = (byte)(adress >> 8);
+            msg[14] = (byte)(adress);
+            msg[15] = (byte)((num_data + 9) / 256);
             msg[16] = (byte)((num_data + 9) % 256);
             // Stale input and output are cleared before sending, so that the reply flag can only
             // be raised by this write's answer.
@@ -774,9 +774,9 @@ namespace WindowsFormsApplication1
             {
                 crc16 = culCalcCRC(msg[j], crc16);
             }
-            for (int j = ModemConfig3; j < (ModemConfig3 + num_data); j++)
+            for (int j = 17; j < (17 + num_data); j++)
             {
-                msg[j] = temp[j - ModemConfig3];
+                msg[j] = temp[j - 17];
             }
 
             //******* CRC16 FCS calculation*************
@@ -784,10 +784,10 @@ namespace WindowsFormsApplication1
             {
                 crc16 = culCalcCRC(temp[j], crc16);
             }
-            msg[ModemConfig3 + num_data] = (byte)(crc16 >> 8);
-            msg[ModemConfig3 + num_data + 1] = (byte)(crc16);
+            msg[17 + num_data] = (byte)(crc16 >> 8);
+            msg[17 + num_data + 1] = (byte)(crc16);
 
-            COM_Port_Send(msg, ModemConfig3 + num_data + 2);
+            COM_Port_Send(msg, 17 + num_data + 2);
         }
 
         private byte[] Send_Read_Memory_Adress(int adress, int number_data_to_read, int time)
@@ -797,7 +797,7 @@ namespace WindowsFormsApplication1
             int number_to_send, number_data_to_receive;
             // The read request has a fixed size. It asks for number_data_to_read bytes starting at
             // a 24-bit address, and the two count bytes are big-endian.
-            number_to_send = ModemConfig1;
+            number_to_send = 19;
             number_data_to_receive = 0x00;
             NSCOMport_DiscardOutBuffer();
 
@@ -808,17 +808,17 @@ namespace WindowsFormsApplication1
             msg[3] = (byte)(number_data_to_receive / 256);
             msg[4] = (byte)(number_data_to_receive);
 
-            msg[5] = 0xF2;
+            msg[5] = SEND_NOW_TO_CC2500;
             msg[6] = 0;
-            msg[7] = FrequencySynthControl1;		//RX_Pack_Len ;//2+3(data pack+dest)
+            msg[7] = 11;		//RX_Pack_Len ;//2+3(data pack+dest)
             msg[8] = 127;		//0x7F; (Max size here to support different CC2500_NS_DEVICE_ADDRESS)
             msg[9] = 9;		//Payload length
-            msg[CCxxx0_CHANNR] = CC2500_NS_DEVICE_ADDRESS;
-            msg[FrequencySynthControl1] = READ_MEMORY_ADRESS_FROM;
-            msg[FrequencySynthControl0] = (byte)(adress >> 16);
-            msg[CCxxx0_FREQ2] = (byte)(adress >> 8);
-            msg[CCxxx0_FREQ1] = (byte)(adress);
-            msg[CCxxx0_FREQ0] = (byte)(number_data_to_read / 256);
+            msg[10] = CC2500_NS_DEVICE_ADDRESS;
+            msg[11] = READ_MEMORY_ADRESS_FROM;
+            msg[12] = (byte)(adress >> 16);
+            msg[13] = (byte)(adress >> 8);
+            msg[14] = (byte)(adress);
+            msg[15] = (byte)(number_data_to_read / 256);
             msg[16] = (byte)(number_data_to_read % 256);
             //for self configuration
             UInt16 crc16 = 0xffff;
@@ -826,7 +826,7 @@ namespace WindowsFormsApplication1
             {
                 crc16 = culCalcCRC(msg[j], crc16);
             }
-            msg[ModemConfig3] = (byte)(crc16 >> 8);
+            msg[17] = (byte)(crc16 >> 8);
             msg[18] = (byte)(crc16);
             bool retries_exhausted = false;
             // The outer loop sends the request again until the reply passes its CRC. The inner
@@ -847,7 +847,7 @@ namespace WindowsFormsApplication1
                     }
                     NSCOMport_DiscardInBuffer();
                     NSCOMport_DiscardOutBuffer();
-                    COM_Port_Send(msg, ModemConfig1);
+                    COM_Port_Send(msg, 19);
 
                 } while (!Wait_For_COM_PORT_RX_READ_MEMORY_ADRESS_FROM(time));
                 if (retries_exhausted) break;
@@ -1079,7 +1079,7 @@ namespace WindowsFormsApplication1
             msg[2] = (byte)(number_data_to_send);
             msg[3] = (byte)(number_data_to_receive / 256);
             msg[4] = (byte)(number_data_to_receive);
-            msg[5] = 0xF2;
+            msg[5] = SEND_NOW_TO_CC2500;
             msg[6] = 0;
             msg[7] = 1;
             msg[8] = 0x35; //0xB0+0X5 = TX+1
@@ -1158,7 +1158,7 @@ namespace WindowsFormsApplication1
                 // This is a bitwise CRC16 that handles the most significant bit first. Each data
                 // bit is XORed with the top bit of the register, and when they differ the
                 // polynomial is folded in.
-                if ((byte)(((crcReg & 0x8000) >> 8) ^ (crcData & READ)) == READ)
+                if ((byte)(((crcReg & 0x8000) >> 8) ^ (crcData & 0x80)) == 0x80)
                 {
                     crcReg = (ushort)((crcReg << 1) ^ CRC16_POLY);
                 }

@@ -427,7 +427,7 @@ namespace WindowsFormsApplication1
             param_user.Reload();
             Switch_to_Language(param_user.language);
 
-            comboBoxMagVar.SelectedIndex = CCxxx0_TEST1;
+            comboBoxMagVar.SelectedIndex = 45;
             comboBoxDevOffset.SelectedIndex = 179;
             comboBoxRoute.SelectedIndex = 3;
             comboBoxSLDOffset.SelectedIndex = 0;

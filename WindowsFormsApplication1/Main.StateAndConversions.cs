@@ -269,7 +269,7 @@ namespace WindowsFormsApplication1
                         {
                             return null;
                         }
-                        L_deg = (value[i] - '0') + CCxxx0_CHANNR * L_deg;
+                        L_deg = (value[i] - '0') + 10 * L_deg;
                     }
                     L_min = 0;
                     for (int i = index_deg + 1; i < index_decimal; i++)
@@ -278,7 +278,7 @@ namespace WindowsFormsApplication1
                         {
                             return null;
                         }
-                        L_min = (value[i] - '0') + CCxxx0_CHANNR * L_min;
+                        L_min = (value[i] - '0') + 10 * L_min;
                     }
                     // This check runs before the fraction digits are appended, while L_min still
                     // holds whole minutes only.
@@ -298,7 +298,7 @@ namespace WindowsFormsApplication1
                         {
                             return null;
                         }
-                        L_min = (value[i] - '0') + CCxxx0_CHANNR * L_min;
+                        L_min = (value[i] - '0') + 10 * L_min;
                     }
                     // Brings 1-, 2- and 3-digit fractions to a common scale.
                     if (index_min == 2 + index_decimal)
@@ -307,7 +307,7 @@ namespace WindowsFormsApplication1
                     }
                     else if (index_min == 3 + index_decimal)
                     {
-                        L_min *= CCxxx0_CHANNR;
+                        L_min *= 10;
                     }
                     if (L_deg > 180)
                     {
@@ -417,7 +417,7 @@ namespace WindowsFormsApplication1
                     }
                     else if (index_min == 3 + index_decimal)
                     {
-                        L_min *= CCxxx0_CHANNR;
+                        L_min *= 10;
                     }
                     if (L_deg > 90)
                     {
@@ -557,10 +557,10 @@ namespace WindowsFormsApplication1
             // The multiply is done in long because 999999 × 600000 overflows int. The result is
             // minutes in ten-thousandths, from 0 to 599999.
             absvalue = (int)(absvalue * 600000L / 1000000L);
-            min = absvalue / CCxxx0_CHANNR;
-            if (absvalue - CCxxx0_CHANNR * min > 5)
+            min = absvalue / 10;
+            if (absvalue - 10 * min > 5)
             {
-                absvalue = (min + 1) * CCxxx0_CHANNR;
+                absvalue = (min + 1) * 10;
             }
             // A last digit of 6 to 9 rounds up to the next thousandth, which carries into the
             // minutes, and from 59.9996 into the degrees.
@@ -616,10 +616,10 @@ namespace WindowsFormsApplication1
             deg = absvalue / 1000000;
             absvalue = absvalue - deg * 1000000;
             absvalue = (int)(absvalue * 600000L / 1000000L);
-            min = absvalue / CCxxx0_CHANNR;
-            if (absvalue - CCxxx0_CHANNR * min > 5)
+            min = absvalue / 10;
+            if (absvalue - 10 * min > 5)
             {
-                absvalue = (min + 1) * CCxxx0_CHANNR;
+                absvalue = (min + 1) * 10;
             }
             if (absvalue == 600000)
             {
@@ -715,7 +715,7 @@ namespace WindowsFormsApplication1
                     }
                     else if (index_min == 3 + index_decimal)
                     {
-                        L_min *= CCxxx0_CHANNR;
+                        L_min *= 10;
                     }
 
                     // Converts minutes scaled by 100000 into degrees scaled by 10000000. 30
@@ -822,10 +822,10 @@ namespace WindowsFormsApplication1
                     }
                     else if (index_min == 3 + index_decimal)
                     {
-                        L_min *= CCxxx0_CHANNR;
+                        L_min *= 10;
                     }
                     // Integer division truncates the converted fraction toward zero.
-                    L_min = (L_min * CCxxx0_CHANNR) / 6;
+                    L_min = (L_min * 10) / 6;
                     if (L_deg > 180)
                     {
                         return null;

@@ -345,7 +345,7 @@ namespace WindowsFormsApplication1
 
                             }
                             sw.WriteLine(KML_template_2[9]);
-                            sw.WriteLine(KML_template_2[CCxxx0_CHANNR]);
+                            sw.WriteLine(KML_template_2[10]);
                         break;
                     }
                     sw.Close();
@@ -571,9 +571,9 @@ namespace WindowsFormsApplication1
                                 char[] buffer_wpname= new char[wp_name_buffer_length]; 
                                 wholefile.CopyTo(wp_name_start_position,buffer_wpname,0,wp_name_buffer_length);
 
-                                // CCxxx0_FREQ2 is used here as the offset past the "<coordinates>"
+                                // 13, the length of "<coordinates>", is the offset past the
                                 // tag to the first number.
-                                int coordinates_start_position = CCxxx0_FREQ2 + wholefile.IndexOf("<coordinates>",start_point);
+                                int coordinates_start_position = 13 + wholefile.IndexOf("<coordinates>",start_point);
                                 if(coordinates_start_position >=wptend) break;
                                 int longitude_buffer_length =wholefile.IndexOf(",",coordinates_start_position)-coordinates_start_position;
                                 char [] buffer_longitude = new char [longitude_buffer_length];
@@ -639,7 +639,7 @@ namespace WindowsFormsApplication1
 
                                 int wp_name_buffer_length = 9;
                                 char[] buffer_lat= new char[wp_name_buffer_length]; 
-                                line.CopyTo(FrequencySynthControl1,buffer_lat,0,wp_name_buffer_length);
+                                line.CopyTo(11,buffer_lat,0,wp_name_buffer_length);
                                 int wp_lat_buffer_length = 8;
                                 char[] buffer_long= new char[wp_lat_buffer_length]; 
                                 // Fixed columns: the first 8 characters are latitude as DDMM.mmm
@@ -698,7 +698,7 @@ namespace WindowsFormsApplication1
                                 myvar2 = wp_longdouble - wp_longdouble_deg;
                                 wp_longdouble_min = myvar2*100/60;
                                 wp_longdouble = wp_longdouble_deg+wp_longdouble_min;
-                                if(line[CCxxx0_DEVIATN]== 'W')
+                                if(line[21]== 'W')
                                 {
                                     wp_longdouble= -wp_longdouble;
                                 }
@@ -706,7 +706,7 @@ namespace WindowsFormsApplication1
                                 wp.Wp_Longitude = GPXConvertdegdecimaltolongitudeMinDecimal((int)(wp_longdouble * 1000000));
 
                                 string wp_name="";
-                                for(int i=CCxxx0_MCSM1;i<CCxxx0_BSCFG;i++)
+                                for(int i=23;i<26;i++)
                                 {
                                     wp_name+=line[i].ToString();
 
@@ -793,10 +793,10 @@ namespace WindowsFormsApplication1
             if (param_user.language == "Francais") (WPBindingSource.Current as Waypoint).Wp_Longitude =(WPBindingSource.Current as Waypoint).Wp_Longitude.Replace('-', 'O');
             else (WPBindingSource.Current as Waypoint).Wp_Longitude =(WPBindingSource.Current as Waypoint).Wp_Longitude.Replace('-', 'W');
 
-            if((WPBindingSource.Current as Waypoint).Wp_Latitude.Length.CompareTo(CCxxx0_CHANNR)>0) (WPBindingSource.Current as Waypoint).Wp_Latitude=(WPBindingSource.Current as Waypoint).Wp_Latitude.Remove(CCxxx0_CHANNR);
+            if((WPBindingSource.Current as Waypoint).Wp_Latitude.Length.CompareTo(10)>0) (WPBindingSource.Current as Waypoint).Wp_Latitude=(WPBindingSource.Current as Waypoint).Wp_Latitude.Remove(10);
             if(!(WPBindingSource.Current as Waypoint).Wp_Latitude.EndsWith("'"))
                 (WPBindingSource.Current as Waypoint).Wp_Latitude += "'";
-            if((WPBindingSource.Current as Waypoint).Wp_Longitude.Length.CompareTo(FrequencySynthControl1)>0) (WPBindingSource.Current as Waypoint).Wp_Longitude=(WPBindingSource.Current as Waypoint).Wp_Longitude.Remove(FrequencySynthControl1);
+            if((WPBindingSource.Current as Waypoint).Wp_Longitude.Length.CompareTo(11)>0) (WPBindingSource.Current as Waypoint).Wp_Longitude=(WPBindingSource.Current as Waypoint).Wp_Longitude.Remove(11);
             if(!(WPBindingSource.Current as Waypoint).Wp_Longitude.EndsWith("'"))
                 (WPBindingSource.Current as Waypoint).Wp_Longitude += "'";
 
@@ -840,11 +840,11 @@ namespace WindowsFormsApplication1
             Waypoint new_wp = new Waypoint();
             for(int i=0;i<100;i++)
             {
-                // Each waypoint record is FrequencySynthControl0 bytes long. Latitude is at offset
+                // Each waypoint record is 12 bytes long. Latitude is at offset
                 // 0, longitude at offset 4 and the name at offset 8.
-                double WP_Lat = buffer_WP_Data_Received_retreive_lat_long(FrequencySynthControl0*i); //Latitude
-                double WP_Long = buffer_WP_Data_Received_retreive_lat_long(FrequencySynthControl0*i+4); //Longitude
-                string WP_Name =buffer_WP_Data_Received_retreive_WPname(FrequencySynthControl0*i+8);  //Name
+                double WP_Lat = buffer_WP_Data_Received_retreive_lat_long(12*i); //Latitude
+                double WP_Long = buffer_WP_Data_Received_retreive_lat_long(12*i+4); //Longitude
+                string WP_Name =buffer_WP_Data_Received_retreive_WPname(12*i+8);  //Name
 
                 // Names of four or more characters are cut to three, the same limit the edit
                 // handler applies.
@@ -865,7 +865,7 @@ namespace WindowsFormsApplication1
             // Assembles a little-endian 32-bit value from four bytes starting at num and scales it
             // by 1e-7 to degrees. Example: a raw value of 453000000 gives 45.3. The lowest byte is
             // at num and the highest at num+3.
-            return (float)((((buffer_WP_Data_Received[num+3] << CCxxx0_MCSM0) |(buffer_WP_Data_Received[num+2] << 16) |(buffer_WP_Data_Received[num+1] << 8) | (buffer_WP_Data_Received[num])))/10000000.0);
+            return (float)((((buffer_WP_Data_Received[num+3] << 24) |(buffer_WP_Data_Received[num+2] << 16) |(buffer_WP_Data_Received[num+1] << 8) | (buffer_WP_Data_Received[num])))/10000000.0);
         }
     }
 }
