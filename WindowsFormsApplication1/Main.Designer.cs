@@ -709,7 +709,7 @@ namespace WindowsFormsApplication1
 
                 byte[] temp = new byte[1500];
 
-                Stop_Timer2();
+                Stop_Timer3();
 
                 progressBarWP.Value = 0;
                 progressBarWP.Visible = true;
@@ -743,7 +743,7 @@ namespace WindowsFormsApplication1
                 } while ((Check_Retry_Counter() == false) && (Wait_For_COM_PORT_RX_WRITE_MEMORY_ADRESS_FROM(1000 * 5) == false));
                 progressBarWP.Visible = false;
                 NSCOMport_DiscardInBuffer();
-                Start_Timer2();
+                Start_Timer3();
             }
         }
 
@@ -760,7 +760,7 @@ namespace WindowsFormsApplication1
                     result = MessageBox.Show("Are you sure?", "Waypoints data erase confirmation", buttons);
                 if (result == DialogResult.No) return;
 
-                Stop_Timer2();
+                Stop_Timer3();
                 progressBarWP.Value = 0;
                 progressBarWP.Visible = true;
 
@@ -789,7 +789,7 @@ namespace WindowsFormsApplication1
                 } while (true);
                 progressBarWP.Visible = false;
                 NSCOMport_DiscardInBuffer();
-                Start_Timer2();
+                Start_Timer3();
             }
         }
 
@@ -827,7 +827,7 @@ namespace WindowsFormsApplication1
                     result = MessageBox.Show("Are you sure?", "Waypoints data erase confirmation", buttons);
                 if (result == DialogResult.No) return;
 
-                Stop_Timer2();
+                Stop_Timer3();
                 progressBarWP.Value = 0;
                 progressBarWP.Visible = true;
 
@@ -849,7 +849,7 @@ namespace WindowsFormsApplication1
                 progressBarWP.Value = 100;
                 Wait_ms(200);
                 progressBarWP.Visible = false;
-                Start_Timer2();
+                Start_Timer3();
             }
         }
 
@@ -857,7 +857,7 @@ namespace WindowsFormsApplication1
         {
             if (Main.Communication_State == Main.USB_COMMUNICATION_STATE_MACHINE.CONNECTED && Main.NS_Device_Communication_State == Main.LORVATRA_DEVICE_COMMUNICATION_STATE_MACHINE.CONNECTED)
             {
-                Stop_Timer2();
+                Stop_Timer3();
                 progressBarSetup.Value = 0;
                 progressBarSetup.Visible = true;
 
@@ -896,7 +896,7 @@ namespace WindowsFormsApplication1
                     if (result == DialogResult.No)
                     {
                         progressBarSetup.Visible = false;
-                        Start_Timer2();
+                        Start_Timer3();
                         return;
                     }
                 }
@@ -926,7 +926,7 @@ namespace WindowsFormsApplication1
                     Send_Write_Memory_Adress(256 * 2048 + EEPROM_ADD_Route_WP_Threshold, temp, 19);
                 } while ((Check_Retry_Counter() == false) && (Wait_For_COM_PORT_RX_WRITE_MEMORY_ADRESS_FROM(500) == false));
                 NSCOMport_DiscardInBuffer();
-                Start_Timer2();
+                Start_Timer3();
                 progressBarSetup.Value = 100;
                 progressBarSetup.Visible = false;
             }
@@ -944,7 +944,7 @@ namespace WindowsFormsApplication1
             if (Main.Communication_State == Main.USB_COMMUNICATION_STATE_MACHINE.CONNECTED && Main.NS_Device_Communication_State == Main.LORVATRA_DEVICE_COMMUNICATION_STATE_MACHINE.CONNECTED)
             {
                 byte[] Received_Data = new byte[19];
-                Stop_Timer2();
+                Stop_Timer3();
                 NSCOMport_DiscardInBuffer();
                 NSCOMport_DiscardOutBuffer();
                 progressBarSetup.Value = 0;
@@ -1058,7 +1058,7 @@ namespace WindowsFormsApplication1
                     else this.comboBoxLoggerGPScondition.SelectedIndex = 0;
                 }
                 progressBarSetup.Visible = false;
-                Start_Timer2();
+                Start_Timer3();
             }
         }
 
@@ -1080,13 +1080,13 @@ namespace WindowsFormsApplication1
                     byte[] Offset_RFSynthesizer = new byte[2];
                     Offset_RFSynthesizer[0] = FrequencySynthControl0;
                     Offset_RFSynthesizer[1] = 0;
-                    Stop_Timer2();
+                    Stop_Timer3();
                     Wait_ms(50);
                     Send_CC2500_Data(2, Offset_RFSynthesizer);
                     param_user.RF_Dongle_frequency_offset = 0;
                     param_user.Save();
                     Wait_ms(50);
-                    Start_Timer2();
+                    Start_Timer3();
                     if (param_user.language == "Francais")
                     {
                         MessageBox.Show("Retour au paramètre d'usine effectuée");
@@ -1111,7 +1111,7 @@ namespace WindowsFormsApplication1
                             byte[] temp = new byte[2];
                             temp[0] = FrequencySynthControl0;
                             temp[1] = (byte)RF_loop;
-                            Stop_Timer2();
+                            Stop_Timer3();
                             Send_CC2500_Data(2, temp);
                             Wait_ms(30);
                             PAIRING_RF_TUNE = false;
@@ -1124,7 +1124,7 @@ namespace WindowsFormsApplication1
                                     if (RF_loop < -127) RF_loop = -127;
                                 }
                             }
-                            Start_Timer2();
+                            Start_Timer3();
                             short i;
                             for (i = 0; i < 4; i++)
                             {
@@ -1179,11 +1179,11 @@ namespace WindowsFormsApplication1
                             byte[] Offset_RFSynthesizer = new byte[2];
                             Offset_RFSynthesizer[0] = FrequencySynthControl0;
                             Offset_RFSynthesizer[1] = (byte)param_user.RF_Dongle_frequency_offset;
-                            Stop_Timer2();
+                            Stop_Timer3();
                             Wait_ms(100);
                             Send_CC2500_Data(2, Offset_RFSynthesizer);
                             Wait_ms(150);
-                            Start_Timer2();
+                            Start_Timer3();
                             if (param_user.language == "Francais")
                             {
                                 MessageBox.Show("NS360 Pocket V2 non détecté");
@@ -1210,11 +1210,11 @@ namespace WindowsFormsApplication1
                         byte[] Offset_RFSynthesizer2 = new byte[2];
                         Offset_RFSynthesizer2[0] = FrequencySynthControl0;
                         Offset_RFSynthesizer2[1] = (byte)param_user.RF_Dongle_frequency_offset;
-                        Stop_Timer2();
+                        Stop_Timer3();
                         Wait_ms(100);
                         Send_CC2500_Data(2, Offset_RFSynthesizer2);
                         Wait_ms(150);
-                        Start_Timer2();
+                        Start_Timer3();
                         progressBarSetup.Visible = false;
                         this.tabControl.Enabled = true;
                         if (param_user.language == "Francais")

@@ -768,7 +768,7 @@ namespace WindowsFormsApplication1
                     int userData = 0;
                     // The periodic timer is paused for the transfer. Every exit path below
                     // restarts it.
-                    Stop_Timer2();
+                    Stop_Timer3();
 
                     byte[] answer;
                     byte[] result;
@@ -836,7 +836,7 @@ namespace WindowsFormsApplication1
                         if (Rx_Retry == 0)
                         {
                             progressBarWP.Visible = false;
-                            Start_Timer2();
+                            Start_Timer3();
                             return;
                         }
 
@@ -858,7 +858,7 @@ namespace WindowsFormsApplication1
                     Update_WP();
 
                     progressBarWP.Visible = false;
-                    Start_Timer2();
+                    Start_Timer3();
                 }
             }
         }

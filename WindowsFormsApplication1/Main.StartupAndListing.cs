@@ -460,7 +460,7 @@ namespace WindowsFormsApplication1
         {
             param_user.Save();
             exit_GUI = true;
-            Stop_Timer2();
+            Stop_Timer3();
             Wait_ms(100);
             Environment.Exit(0);
         }

@@ -33,10 +33,10 @@ namespace WindowsFormsApplication1
 
         }
 
-        public static void Stop_Timer2()
+        public static void Stop_Timer3()
         {timer3_active = false;}
 
-        public static void Start_Timer2()
+        public static void Start_Timer3()
         {timer3_active = true;}
 
         /// <summary>

@@ -950,7 +950,7 @@ namespace WindowsFormsApplication1
                 length = 17 + 2;  // O-2 for header, 3 for length and checksum
                 ram_address = 0;
 
-                Main.Stop_Timer2();
+                Main.Stop_Timer3();
                 byte[] array = new byte[length];
                 array[0] = 0x26;                      // header
                 array[1] = (byte)(length / 256);  // length msb
@@ -999,7 +999,7 @@ namespace WindowsFormsApplication1
                     } // Check if we have received the packet from the device
                 }// Tx retry  loop
                 Main.Sent_Read_Routes_Request = false;
-                Main.Start_Timer2();
+                Main.Start_Timer3();
             }            
         }
 
@@ -1072,10 +1072,10 @@ namespace WindowsFormsApplication1
         {
             if ((Main.Communication_State == Main.USB_COMMUNICATION_STATE_MACHINE.CONNECTED) && (Main.NS_Device_Communication_State == Main.LORVATRA_DEVICE_COMMUNICATION_STATE_MACHINE.CONNECTED))
             {
-                Main.Stop_Timer2();
+                Main.Stop_Timer3();
                 byte[] route_data_send = new byte[512];  // 512 bytes of data
                 
-                Main.Stop_Timer2();
+                Main.Stop_Timer3();
 
                 int destination_index = 0;
                 int columns_count = splitContainer1.Panel2.Controls.Count;
@@ -1154,7 +1154,7 @@ namespace WindowsFormsApplication1
                 while (Main.Check_Retry_Counter() == false && !Wait_For_COM_PORT_RX_WRITE_MEMORY_ADRESS_FROM(2000));          // wait for ACK
                 Main.NSCOMport_DiscardInBuffer();
 
-                Main.Start_Timer2();
+                Main.Start_Timer3();
             }
         }
 
@@ -1617,7 +1617,7 @@ namespace WindowsFormsApplication1
                 length = 17 + 2;  // O-2 for header, 3 for length and checksum
                 ram_address = 0;
 
-                Main.Stop_Timer2();
+                Main.Stop_Timer3();
                 byte[] array = new byte[length];
                 array[0] = 0x26;                      // header
                 array[1] = (byte)(length / 256);  // length msb
@@ -1668,7 +1668,7 @@ namespace WindowsFormsApplication1
                     } // Check if we have received the packet from the device
                 }// Tx retry  loop
 
-                Main.Start_Timer2();
+                Main.Start_Timer3();
             }
         }
 
