@@ -788,12 +788,12 @@ namespace WindowsFormsApplication1
                     Trame_RF_to_send[10] = CC2500_NS_DEVICE_ADDRESS;                       //Identifiant personnalisé du DESKTOP
                     Trame_RF_to_send[11] = READ_MEMORY_ADRESS_FROM;       //Identifiant personnalisé du NS
 
-                    int VALVE_TIME_tmp = FLASH_DATA_WP_START_ADDR;
+                    int address = FLASH_DATA_WP_START_ADDR;
                     // The flash start address goes out as three bytes, most significant first.
                     // Only the low 24 bits are sent.
-                    Trame_RF_to_send[12] = (byte)(VALVE_TIME_tmp >> 16);
-                    Trame_RF_to_send[13] = (byte)(VALVE_TIME_tmp >> 8);
-                    Trame_RF_to_send[14] = (byte)(VALVE_TIME_tmp);
+                    Trame_RF_to_send[12] = (byte)(address >> 16);
+                    Trame_RF_to_send[13] = (byte)(address >> 8);
+                    Trame_RF_to_send[14] = (byte)(address);
 
                     // 1200 bytes are requested, matching the 12 chunks of 100 read below and the
                     // copy loop at the end.

@@ -637,14 +637,14 @@ namespace WindowsFormsApplication1
 
                             {
 
-                                int wp_name_buffer_length = 9;
-                                char[] buffer_lat= new char[wp_name_buffer_length]; 
-                                line.CopyTo(11,buffer_lat,0,wp_name_buffer_length);
+                                int wp_long_buffer_length = 9;
+                                char[] buffer_long= new char[wp_long_buffer_length]; 
+                                line.CopyTo(11,buffer_long,0,wp_long_buffer_length);
                                 int wp_lat_buffer_length = 8;
-                                char[] buffer_long= new char[wp_lat_buffer_length]; 
+                                char[] buffer_lat= new char[wp_lat_buffer_length]; 
                                 // Fixed columns: the first 8 characters are latitude as DDMM.mmm
                                 // and the hemisphere letter is at index 9.
-                                line.CopyTo(0,buffer_long,0,wp_lat_buffer_length);
+                                line.CopyTo(0,buffer_lat,0,wp_lat_buffer_length);
 
                                 Waypoint wp = new Waypoint();
                                 wp.Wp_number = wpcpt;
@@ -652,7 +652,7 @@ namespace WindowsFormsApplication1
                                 string wp_latitude="";
                                 for(int i=0;i<8;i++)
                                 {
-                                    wp_latitude+=buffer_long[i].ToString();
+                                    wp_latitude+=buffer_lat[i].ToString();
 
                                 }
                                 double wp_latdouble;
@@ -682,7 +682,7 @@ namespace WindowsFormsApplication1
                                 string wp_longitude="";
                                 for(int i=0;i<9;i++)
                                 {
-                                    wp_longitude+=buffer_lat[i].ToString();
+                                    wp_longitude+=buffer_long[i].ToString();
 
                                 }
                                 double wp_longdouble;
