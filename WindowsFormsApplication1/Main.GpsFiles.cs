@@ -56,11 +56,11 @@ namespace WindowsFormsApplication1
                                         point_n++;
                                     }
 
-                                    object newobject = new Navigation();
-                                    (newobject as Navigation).GPS_Points = new GPS_Point[point_n - 1]; //Créer un objet avec le nombre de points GPS qu'il faut
+                                    Navigation navigation = new Navigation();
+                                    navigation.GPS_Points = new GPS_Point[point_n - 1]; //Créer un objet avec le nombre de points GPS qu'il faut
 
                                     point_n = 0;
-                                    (newobject as Navigation).Navigation_number = nav_number;
+                                    navigation.Navigation_number = nav_number;
 
                                     // The header date is taken as the two digits before the first
                                     // '/', the two digits before the next one, and four year
@@ -98,7 +98,7 @@ namespace WindowsFormsApplication1
                                     int sec = (points_received[index + 1][6] - 48) * 10;
                                     sec += (points_received[index + 1][7] - 48);
 
-                                    (newobject as Navigation).Date_time = new DateTime(year, month, day, hour, min, sec);
+                                    navigation.Date_time = new DateTime(year, month, day, hour, min, sec);
 
                                     // The file holds device time, and the user's zone offset is
                                     // added here for display. The save routine subtracts the same
@@ -106,109 +106,109 @@ namespace WindowsFormsApplication1
                                     // timezone string that is not listed, such as "+0h00", leaves
                                     // the time unchanged.
                                     if (param_user.timezone == "-12h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-12);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-12);
                                     else if (param_user.timezone == "-11h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-11.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-11.5f);
                                     else if (param_user.timezone == "-11h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-11);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-11);
                                     else if (param_user.timezone == "-10h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-10.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-10.5f);
                                     else if (param_user.timezone == "-10h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-10);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-10);
                                     else if (param_user.timezone == "-9h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-9.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-9.5f);
                                     else if (param_user.timezone == "-9h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-9);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-9);
                                     else if (param_user.timezone == "-8h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-8.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-8.5f);
                                     else if (param_user.timezone == "-8h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-8);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-8);
                                     else if (param_user.timezone == "-7h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-7.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-7.5f);
                                     else if (param_user.timezone == "-7h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-7);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-7);
                                     else if (param_user.timezone == "-6h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-6.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-6.5f);
                                     else if (param_user.timezone == "-6h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-6);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-6);
                                     else if (param_user.timezone == "-5h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-5.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-5.5f);
                                     else if (param_user.timezone == "-5h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-5);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-5);
                                     else if (param_user.timezone == "-4h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-4.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-4.5f);
                                     else if (param_user.timezone == "-4h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-4);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-4);
                                     else if (param_user.timezone == "-3h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-3.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-3.5f);
                                     else if (param_user.timezone == "-3h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-3);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-3);
                                     else if (param_user.timezone == "-2h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-2.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-2.5f);
                                     else if (param_user.timezone == "-2h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-2);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-2);
                                     else if (param_user.timezone == "-1h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-1.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-1.5f);
                                     else if (param_user.timezone == "-1h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-1);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-1);
                                     else if (param_user.timezone == "-0h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(-0.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(-0.5f);
                                     else if (param_user.timezone == "+0h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+0.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+0.5f);
                                     else if (param_user.timezone == "+1h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+1);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+1);
                                     else if (param_user.timezone == "+1h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+1.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+1.5f);
                                     else if (param_user.timezone == "+2h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+2);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+2);
                                     else if (param_user.timezone == "+2h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+2.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+2.5f);
                                     else if (param_user.timezone == "+3h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+3);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+3);
                                     else if (param_user.timezone == "+3h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+3.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+3.5f);
                                     else if (param_user.timezone == "+4h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+4);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+4);
                                     else if (param_user.timezone == "+4h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+4.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+4.5f);
                                     else if (param_user.timezone == "+5h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+5);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+5);
                                     else if (param_user.timezone == "+5h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+5.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+5.5f);
                                     else if (param_user.timezone == "+6h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+6);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+6);
                                     else if (param_user.timezone == "+6h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+6.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+6.5f);
                                     else if (param_user.timezone == "+7h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+7);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+7);
                                     else if (param_user.timezone == "+7h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+7.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+7.5f);
                                     else if (param_user.timezone == "+8h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+8);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+8);
                                     else if (param_user.timezone == "+8h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+8.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+8.5f);
                                     else if (param_user.timezone == "+9h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+9);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+9);
                                     else if (param_user.timezone == "+9h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+9.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+9.5f);
                                     else if (param_user.timezone == "+10h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+10);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+10);
                                     else if (param_user.timezone == "+10h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+10.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+10.5f);
                                     else if (param_user.timezone == "+11h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+11);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+11);
                                     else if (param_user.timezone == "+11h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+11.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+11.5f);
                                     else if (param_user.timezone == "+12h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+12);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+12);
                                     else if (param_user.timezone == "+12h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+12.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+12.5f);
                                     else if (param_user.timezone == "+13h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+13);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+13);
                                     else if (param_user.timezone == "+13h30")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+13.5f);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+13.5f);
                                     else if (param_user.timezone == "+14h00")
-                                        (newobject as Navigation).Date_time = (newobject as Navigation).Date_time.AddHours(+14);
+                                        navigation.Date_time = navigation.Date_time.AddHours(+14);
 
                                     // The sampling interval is the gap between the first and
                                     // second point times. If the minute rolled over, the gap is
@@ -222,9 +222,9 @@ namespace WindowsFormsApplication1
                                     // The result is cast to byte, so only gaps of under 256 s
                                     // survive unchanged.
                                     if (min_tmp == min)
-                                        (newobject as Navigation).Sampling_time = (byte)(sec_tmp - sec);
+                                        navigation.Sampling_time = (byte)(sec_tmp - sec);
                                     else
-                                        (newobject as Navigation).Sampling_time = (byte)(60 - sec + sec_tmp);
+                                        navigation.Sampling_time = (byte)(60 - sec + sec_tmp);
 
                                     // Step past the header. From here on, index walks the point
                                     // lines until the blank line.
@@ -471,13 +471,13 @@ namespace WindowsFormsApplication1
                                             tmp.pitch_angle = (sbyte)(tmp_angle);
                                         }
 
-                                        (newobject as Navigation).GPS_Points[point_n] = tmp;
+                                        navigation.GPS_Points[point_n] = tmp;
                                         // A navigation is added only on its last point, when the
                                         // next line is blank. nav_number therefore counts only
                                         // completed blocks.
                                         if (points_received[index + 1] == "")
                                         {
-                                            Navigations.Add(newobject as Navigation);
+                                            Navigations.Add(navigation);
                                             nav_number++;
                                         }
                                         point_n++;

@@ -121,7 +121,7 @@ namespace WindowsFormsApplication1
                         {
                             //Get dongle firmware version
                             case 27:
-                                str = (string)NSCOMport_ReadExisting();
+                                str = NSCOMport_ReadExisting();
                                 Dongle_Firmware_version = "Version ";
                                 // Three characters give the version. A leading '0' is dropped, so
                                 // "012" shows as "Version 1.2" and "123" shows as "Version 12.3".
@@ -164,7 +164,7 @@ namespace WindowsFormsApplication1
 
                             //Get dongle BL version
                             case GET_SOFT_DONGLE_BOOT_LOADER_VERSION:
-                                str = (string)NSCOMport_ReadExisting();
+                                str = NSCOMport_ReadExisting();
                                 Dongle_BL_version = "Version ";
                                 // As in the firmware branch, a reply with fewer than three
                                 // characters is ignored here, and the label keeps "Version " with
@@ -485,7 +485,7 @@ namespace WindowsFormsApplication1
             string data = null;
             try
             {
-                data = (string)NSCOMport.ReadExisting();
+                data = NSCOMport.ReadExisting();
             }
             catch (SystemException)
             {

@@ -666,11 +666,10 @@ namespace WindowsFormsApplication1
                                 // 45.30, 45 + 0.30 * 100 / 60 = 45.5.
                                 wp_latdouble /=100;
 
-                                double wp_latdouble_deg,wp_latdouble_min,myvar;
+                                double wp_latdouble_deg,wp_latdouble_min;
 
                                 wp_latdouble_deg = Math.Truncate(wp_latdouble);
-                                myvar = wp_latdouble - wp_latdouble_deg;
-                                wp_latdouble_min = myvar*100/60;
+                                wp_latdouble_min = (wp_latdouble - wp_latdouble_deg)*100/60;
                                 wp_latdouble = wp_latdouble_deg+wp_latdouble_min;
                                 if(line[9]== 'S')
                                 {
@@ -692,11 +691,10 @@ namespace WindowsFormsApplication1
                                 }
                                 wp_longdouble /=100;
 
-                                double wp_longdouble_deg,wp_longdouble_min,myvar2;
+                                double wp_longdouble_deg,wp_longdouble_min;
 
                                 wp_longdouble_deg = Math.Truncate(wp_longdouble);
-                                myvar2 = wp_longdouble - wp_longdouble_deg;
-                                wp_longdouble_min = myvar2*100/60;
+                                wp_longdouble_min = (wp_longdouble - wp_longdouble_deg)*100/60;
                                 wp_longdouble = wp_longdouble_deg+wp_longdouble_min;
                                 if(line[21]== 'W')
                                 {
